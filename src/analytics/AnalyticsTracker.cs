@@ -1,5 +1,4 @@
 using UnityEngine;
-using mySystem.lang;
 
 namespace analytics
 {

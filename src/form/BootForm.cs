@@ -3,12 +3,11 @@ using appli.resource;
 using mySystem.common;
 using mySystem.io;
 using mySystem.lib.graphics;
-using mySystem.net;
 using mySystem.resource;
 using mySystem.ui;
-using bririlin.unity.app;
 using bririlin.unity.form;
 using mySystem.util;
+using appli.script;
 
 namespace form
 {

@@ -3,7 +3,6 @@ namespace form
     using appli.obj;
     using appli.resource;
     using appli.script;
-    using java.util;
     using mySystem.ui;
     using mySystem.surface;
     using System;

@@ -1,7 +1,6 @@
 namespace form
 {
     using appli.resource;
-    using java.util;
     using bririlin.unity.form;
     using mySystem.common;
     using mySystem.ui;
@@ -41,12 +40,12 @@ namespace form
             return instance_;
         }
 
-        public void resume()
+        public override void resume()
         {
             base.resume();
         }
 
-        protected void preUpdate()
+        protected override void preUpdate()
         {
             base.preUpdate();
             FormBase topform = base.getTopForm();
@@ -100,13 +99,13 @@ namespace form
             base.updated();
         }
 
-        protected void preDraw()
+        protected override void preDraw()
         {
             base.preDraw();
             this.startTime_ = java.lang.System.currentTimeMillis();
         }
 
-        protected void drawn()
+        protected override void drawn()
         {
             base.drawn();
             mySystem.common.Config.drawTime_ = java.lang.System.currentTimeMillis() - this.startTime_;
@@ -150,7 +149,7 @@ namespace form
             g.clearClip();
         }
 
-        public bool removeForm(FormBase form)
+        public override bool removeForm(FormBase form)
         {
             try
             {
@@ -185,13 +184,13 @@ namespace form
             }
         }
 
-        public bool push(FormBase position, FormBase form, bool before)
+        public override bool push(FormBase position, FormBase form, bool before)
         {
             return base.push(position, form, before);
         }
 
 
-        public void drawAllForms(bool flush)
+        public override void drawAllForms(bool flush)
         {
             base.drawAllForms(flush);
             for (int i = 0; i < this.formStack_.Count; ++i)
@@ -209,7 +208,7 @@ namespace form
         {
             // Yes sets termination_ and removes all forms; No only clears the dialog. Returning
             // false defers quitting to the dialog's answer.
-            terminationDialog_ = new mySystem.ui.Dialog(mySystem.ui.Dialog.DIALOG_YESNO, "确认", delegate ()
+            terminationDialog_ = new bririlin.unity.form.Dialog(bririlin.unity.form.Dialog.DIALOG_YESNO, "确认", delegate ()
             {
                 this.terminationDialog_ = null;
                 this.termination_ = true;

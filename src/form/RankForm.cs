@@ -3,6 +3,7 @@ using mySystem.surface;
 using appli.resource;
 using appli.surface;
 using ext.util;
+using appli.script;
 
 namespace form
 {

@@ -11,6 +11,7 @@ using mySystem.surface;
 using mySystem.util;
 using system;
 using BririlinPlugin;
+using Dialog = bririlin.unity.form.Dialog;
 
 namespace form {
 

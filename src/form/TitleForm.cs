@@ -1089,7 +1089,7 @@ namespace form
 			{
 				if (eventType == 5)
 				{
-					canvas_.keyClick(value);
+					canvas_.keyClick(1 << value);
 				}
 
 				FormManager fm = FormManager.getInstance();

@@ -1,4 +1,3 @@
-using mySystem.lang;
 
 namespace android.view
 {

@@ -1,5 +1,3 @@
-using bririlin.ui;
-using mySystem.lang;
 using UnityEngine;
 
 namespace android.widget

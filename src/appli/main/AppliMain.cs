@@ -35,6 +35,7 @@ namespace appli.main
 
                 this.gc_ = MyCanvas.getInstance();
                 this.ap_ = AppData.getInstance();
+                appli.surface.SurfaceManager.setup();
 
                 // The canvas must be current and the boot form selected before resources load, so
                 // a failed load still leaves a screen to show.
@@ -112,7 +113,7 @@ namespace appli.main
                 this.ap_.addLog(e.ToString());
                 // Only failures outside the resource block reach this handler; if they happen
                 // before ap_ is set, addLog runs on a null field.
-                mySystem.ui.Dialog dog = new mySystem.ui.Dialog(mySystem.ui.Dialog.DIALOG_INFO, "错误");
+                bririlin.unity.form.Dialog dog = new bririlin.unity.form.Dialog(bririlin.unity.form.Dialog.DIALOG_INFO, "错误");
                 dog.setText("出现了错误");
                 dog.show();
                 if (AppData.DEBUG_PRINT)

@@ -108,7 +108,7 @@ public partial class AppData {
 
 		if (type == MOVE_TB_ARROW_TOP || type == MOVE_TB_ARROW_TB) {
 			if (imgType == ARROW_TYPE_S) {
-				GameView.addTouch(g, 30, x + MyCanvas.drawOffsetPos_x, y - posTable[smallLRMoveArrowCount_] + MyCanvas.drawOffsetPos_y, null, 2, GameView.KEYID_UP, upOpt);
+				GameView.addTouch(g, 30, x + MyCanvas.drawOffsetPos_x, y - posTable[smallTBMoveArrowCount_] + MyCanvas.drawOffsetPos_y, null, 2, GameView.KEYID_UP, upOpt);
 			}
 
 			if (imgType == ARROW_TYPE_M) {
@@ -120,7 +120,7 @@ public partial class AppData {
 
 		if (type == MOVE_TB_ARROW_BOTTOM || type == MOVE_TB_ARROW_TB) {
 			if (imgType == ARROW_TYPE_S) {
-				GameView.addTouch(g, 30, x + MyCanvas.drawOffsetPos_x, y + h + posTable[smallLRMoveArrowCount_] + MyCanvas.drawOffsetPos_y, null, 0, GameView.KEYID_DOWN, downOpt);
+				GameView.addTouch(g, 30, x + MyCanvas.drawOffsetPos_x, y + h + posTable[smallTBMoveArrowCount_] + MyCanvas.drawOffsetPos_y, null, 0, GameView.KEYID_DOWN, downOpt);
 			}
 
 			if (imgType == ARROW_TYPE_M) {
@@ -411,7 +411,9 @@ public partial class AppData {
 				Array.Copy(loadStr, 0, systemSettingString_, 0, loadStr.Length);
 
 				playPointMaxMoney = MyConnection.readLongFromSp(dis);
-				playPoint = MyConnection.readIntArrayFromSp(dis);
+				playPoint = new int[PLAY_POINT_ALL_NUM];
+				int[] loadPoint = MyConnection.readIntArrayFromSp(dis);
+				Array.Copy(loadPoint, 0, playPoint, 0, loadPoint.Length);
 
 				dammy = MyConnection.readStringToSp(dis);
 			}

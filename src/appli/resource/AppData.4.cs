@@ -15,6 +15,7 @@ namespace @appli.resource
 	using MyCanvas = mySystem.ui.MyCanvas;
 	using Graphics = mySystem.ui.Graphics;
 	using SoundManager = mySystem.resource.SoundManager;
+	using appli.script;
 
 
 	public partial class AppData
@@ -489,7 +490,8 @@ namespace @appli.resource
 					ap_.cardList[i].load(dis);
 				}
 				// Guest
-				ap_.endFixedEventCount = MyConnection.readIntArrayFromSp(dis);
+				int[] loadCount = MyConnection.readIntArrayFromSp(dis);
+				Array.Copy(loadCount, 0, ap_.endFixedEventCount, 0, loadCount.Length);
 				for (int i = 0; i < ap_.guestEvent.Length; i++)
 				{
 					ap_.guestEvent[i].load(dis);

@@ -8,13 +8,13 @@ using mySystem.lib;
 using mySystem.util;
 
 using mySystem.surface;
-using mySystem.sound;
+using appli.surface;
 
-using bririlin.unity.system;
 using bririlin.unity.ui;
 
 using ext;
 using ext.util;
+using appli.script;
 
 namespace appli.resource
 {

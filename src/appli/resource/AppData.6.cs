@@ -4,19 +4,14 @@ namespace appli.resource
     using appli.script;
     using System;
     using System.Collections.Generic;
-    using ext.random;
     using ext.util;
     using mySystem;
-    using mySystem.exception;
-    using mySystem.file;
-    using mySystem.math;
     using mySystem.surface;
     using mySystem.ui;
     using appli;
-    using com.drarivel.misafen.fishmarketGBA;
     using appli.surface;
 
-    public class AppData : FisherSpaceDef
+    public partial class AppData
     {
         public int proMenu()
         {
@@ -454,7 +449,7 @@ namespace appli.resource
                 {
                     x = 0xdd;
                     y = 0xab;
-                    int[] numArray = this.drawWindow(g, WINDOW_TYPE_INFO_ADD_SCROLLBAR, STRTBL[STR_TURI_RIREKI], x, y, 1);
+                    int[] numArray = drawWindow(g, WINDOW_TYPE_INFO_ADD_SCROLLBAR, STRTBL[STR_TURI_RIREKI], x, y, 1);
                     int num3 = 0;
                     for (int j = 0; j < ap_.player.fishHistory.Length; j++)
                     {
@@ -554,11 +549,11 @@ namespace appli.resource
                             }
                         }
                     }
-                    int[] offsetPosition = this.drawWindow(g, WINDOW_TYPE_INFO, str, x, y, 1);
+                    int[] offsetPosition = drawWindow(g, WINDOW_TYPE_INFO, str, x, y, 1);
                     gc_.setOffsetPos(offsetPosition[0], offsetPosition[1]);
                     if (0 != num10)
                     {
-                        this.smallLRMoveArrow(g, ARROW_TYPE_M, MOVE_LR_ARROW_LR, 20, 6, x - 40,true);
+                        smallLRMoveArrow(g, ARROW_TYPE_M, MOVE_LR_ARROW_LR, 20, 6, x - 40,true);
                     }
                     gc_.setColor(g, MyCanvas.DEFAULT_COLOR_BLACK);
                     if (menuExeNum_ == MENU_INFO_PICTURE_BOOK)
@@ -929,7 +924,7 @@ namespace appli.resource
         {
             // The 64-bit score is stored as two ints. The HI value is shifted into the upper 32
             // bits and ORed with the LO value.
-            return (((long) systemSettingInfo_[SYSTEM_NET_HIGHSCORE_HI]) << 0x20) | systemSettingInfo_[SYSTEM_NET_HIGHSCORE_LO];
+            return (((long) systemSettingInfo_[SYSTEM_NET_HIGHSCORE_HI]) << 0x20) | (uint) systemSettingInfo_[SYSTEM_NET_HIGHSCORE_LO];
         }
     }
 }

@@ -6,19 +6,10 @@ using System.Text;
 using UnityEngine;
 using appli.obj;
 using ext.util;
-using bririlin.unity.ui.canvas;
-using bririlin.unity.ui.layout;
-using bririlin.unity.ui.primitive;
-using bririlin.unity.ui.style;
-using bririlin.unity.visual;
-using bririlin.util.kiss;
-using bririlin.util.text;
 using mySystem.io;
 using mySystem.resource;
 using mySystem.ui;
 using mySystem.util;
-using bririlin.unity.env;
-using bririlin.unity.input;
 using common=mySystem.common;
 using Graphics = mySystem.ui.Graphics;
 using Font = mySystem.ui.Font;
@@ -30,10 +21,9 @@ namespace appli.resource
     public partial class AppData
     {
         public long getLocalHighscore() {
-            // The low word is cast straight to long, so a negative int sign-extends and fills the
-            // upper 32 bits; this only round-trips values whose low half is below 0x80000000.
+            // The low word goes through uint so a set bit 31 does not sign-extend into the high word.
             return ((long)systemSettingInfo_[SYSTEM_LOCAL_HIGHSCORE_HI] << 32)
-                | (long)systemSettingInfo_[SYSTEM_LOCAL_HIGHSCORE_LO];
+                | (uint)systemSettingInfo_[SYSTEM_LOCAL_HIGHSCORE_LO];
         }
 
         public void setNetHighscore(long value) {
@@ -50,7 +40,7 @@ namespace appli.resource
 
         public long getLookHighscore() {
             return ((long)systemSettingInfo_[SYSTEM_LOOK_HIGHSCORE_HI] << 32)
-              | (long)systemSettingInfo_[SYSTEM_LOOK_HIGHSCORE_LO];
+              | (uint)systemSettingInfo_[SYSTEM_LOOK_HIGHSCORE_LO];
         }
 
         // 閲覧中のハイスコアの代入
@@ -61,7 +51,7 @@ namespace appli.resource
 
         public long getPlayHighscore() {
             return ((long)systemSettingInfo_[SYSTEM_PLAY_HIGHSCORE_HI] << 32)
-              | (long)systemSettingInfo_[SYSTEM_PLAY_HIGHSCORE_LO];
+              | (uint)systemSettingInfo_[SYSTEM_PLAY_HIGHSCORE_LO];
         }
 
         public void setPlayHighscore(long value) {

@@ -3329,8 +3329,8 @@ namespace appli.resource
                 int innerW = 228;
                 int innerH = 191;
                 string playMenuTitile = "最高分详情";
-                int playHighScore = ap_.getPlayHighscore();
-                int nowHighScore = ap_.getLocalHighscore();
+                long playHighScore = ap_.getPlayHighscore();
+                long nowHighScore = ap_.getLocalHighscore();
                 if (playHighScore < nowHighScore)
                 {
                     playMenuTitile = "现在的分数详情";

@@ -1,13 +1,8 @@
 using System;
 using System.Collections.Generic;
-using ext.net;
-using ext.objects;
-using ext.ui;
 using ext.util;
-using ext.awt;
 using mySystem;
 using mySystem.util;
-using mySystem.app.interp;
 using mySystem.surface;
 using mySystem.ui;
 using mySystem.lib.geom;

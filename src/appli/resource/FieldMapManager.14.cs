@@ -709,7 +709,7 @@ namespace appli.resource
                 {
                     this.ap_.player.addMoney(bonus[1]);
                     this.ap_.player.moneyTableAdd[Player.TABLE_AOTHR][Player.TABLE_MONEY_IN] += bonus[1];
-                    this.addStewardWindow(Lib.LT("获赠了<0>金的奖金", this.currency(bonus[1])), false, ObjectBase.HITUJI_TALK_TYPE_OTHERS);
+                    this.addStewardWindow(Lib.LT("获赠了<0>金的奖金", currency(bonus[1])), false, ObjectBase.HITUJI_TALK_TYPE_OTHERS);
                 }
             }
         }

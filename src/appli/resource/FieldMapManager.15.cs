@@ -4,15 +4,14 @@ namespace appli.resource {
 
     using mySystem.lib.geom;
     using mySystem.lib;
-    using mySystem.lib.payment;
     using mySystem.ui;
     using mySystem.surface;
 
     using UnityEngine;
     using bririlin.unity.math;
 
-    using bririlin.unity.init;
     using ext.util;
+    using appli.script;
 
     public partial class FieldMapManager {
         /// <summary>

@@ -1,22 +1,18 @@
 namespace appli.resource {
 
-using appli.control;
-using appli.data;
 using appli.obj;
 using appli.surface;
 using form;
 using mySystem;
-using mySystem.debug;
 using System;
 using System.Collections.Generic;
 using mySystem.graph;
-using mySystem.input;
 using mySystem.lib;
 using mySystem.lib.geom;
 using mySystem.surface;
 using mySystem.ui;
-using form.debug;
 using bririlin.unity.form;
+using appli.script;
 
 public partial class FieldMapManager
 {
@@ -176,7 +172,7 @@ public void initCamera()
 
     private void drawMiniMenu(Graphics g)
     {
-        FormManager fm = FormManager.getInstance();
+        global::form.FormManager fm = global::form.FormManager.getInstance();
 
         FormBase form = fm.getTopForm();
 

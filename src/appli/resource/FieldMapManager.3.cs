@@ -4,23 +4,16 @@ using System;
 
 using ext;
 using ext.util;
-using ext.util.collection;
 using mySystem;
 using mySystem.common;
-using mySystem.common.process;
 using mySystem.graph;
-using mySystem.graph.geom;
-using mySystem.gra2d.interfaces;
 using mySystem.resource;
 using mySystem.ui;
-using mySystem.snd;
 using mySystem.surface;
 
 using appli;
 
 using appli.resource;
-using appli.resource.menu;
-using appli.forest;
 using appli.script;
 using appli.obj;
 using appli.objectBase;
@@ -379,7 +372,7 @@ namespace appli.resource
 					trainNowCount_++;
 					if(trainNextCount_ <= trainNowCount_)
 					{
-						carNowCount_ = 0;
+						trainNowCount_ = 0;
 						
 						int addCount = (mapNowParam_[PARAM_POPULAR] + hyouban) * 100 / this.mapMaxParam_[PARAM_POPULAR];
 						addCount = 100-addCount;
@@ -398,13 +391,13 @@ namespace appli.resource
 						{
 							if(paradeList.type == 0 || paradeList.type == 1  ||paradeList.type == 2)
 							{
-								carNextCount_ = 0;
+								trainNextCount_ = 0;
 							}else if(paradeList.type == 3)
 							{
-								carNextCount_ /= 2;
+								trainNextCount_ /= 2;
 							}else if(paradeList.type == 4)
 							{
-								carNextCount_ = carNextCount_ * 4/5;
+								trainNextCount_ = trainNextCount_ * 4/5;
 							}else if(paradeList.type == 5)
 							{
 								trainNextCount_ = TimeDayWidth / 7 * 25;

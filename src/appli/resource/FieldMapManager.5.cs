@@ -4,6 +4,7 @@ namespace appli.resource
     using ext.util;
     using mySystem.ui;
     using System.Collections.Generic;
+    using appli.script;
 
     public partial class FieldMapManager
     {

@@ -4,13 +4,9 @@ using mySystem.ui;
 using mySystem.resource;
 using mySystem.lib;
 using appli.script;
-using appli.control;
-using appli.menu;
 using appli.obj;
-using appli.dungeon;
 using appli.objectBase;
 using mySystem.lib.geom;
-using mySystem.lib.io.graphics;
 using ext.util;
 namespace appli.resource
 {

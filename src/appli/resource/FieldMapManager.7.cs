@@ -1,12 +1,11 @@
 using System.Collections.Generic;
-using appli.ani;
 using appli.obj;
-using mySystem.text;
 using appli.objectBase;
+using appli.script;
 
 namespace appli.resource
 {
-	public class FieldMapManager
+	public partial class FieldMapManager
 	{
 		/// <summary>
 		/// Per-frame update of the tile command menu. It returns STATE_THIS while the menu stays

@@ -1,20 +1,9 @@
 using System;
 using System.Collections.Generic;
-using appli.data;
 using appli.obj;
-using appli.info;
 using appli.script;
-using api;
 using appli.objectBase;
-using appli.chara;
 using appli.surface;
-using appli.draw;
-using mySystem.lib.draw;
-using appli.mainMenu;
-using appli.utility;
-using appli.system;
-using appli.map;
-using appli.info.work;
 
 namespace appli.resource
 {

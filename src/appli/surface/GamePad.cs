@@ -16,7 +16,7 @@ namespace appli.surface
 	using Graph = mySystem.graph.Graph;
 	using Config = mySystem.common.Config;
 	using AppData = appli.resource.AppData;
-	using TitleForm = appli.form.TitleForm;
+	using TitleForm = form.TitleForm;
 	using System = java.lang.System;
 	using AndroidJavaClass = UnityEngine.AndroidJavaClass;
 	using AndroidJavaObject = UnityEngine.AndroidJavaObject;

@@ -4,12 +4,12 @@ using mySystem.util;
 namespace ext.util
 {
 	//拡張関数ユーティリティクラス
-	public class Lib
+	public static class Lib
 	{
 		/// <summary>
 		/// Short helpers that pass text through translation before drawing or substitution.
 		/// </summary>
-		public static string LT(string text)
+		public static string LT(this string text)
 		{
 			return Language.translateText(text);
 		}
@@ -21,12 +21,12 @@ namespace ext.util
 			return replace(Language.translateText(text), arg);
 		}
 		
-		public static string LT(string text, int arg)
+		public static string LT(this string text, int arg)
 		{
 			return replace(Language.translateText(text), arg.ToString());
 		}
 		
-		public static TextFormat LF(string format)
+		public static TextFormat LF(this string format)
 		{
 			return TextFormat.create(format);
 		}

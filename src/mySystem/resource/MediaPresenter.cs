@@ -1,0 +1,7 @@
+namespace mySystem.resource
+{
+	/// <summary>Plays one media resource; the source of MediaListener events.</summary>
+	public class MediaPresenter
+	{
+	}
+}
