@@ -141,10 +141,14 @@ namespace example
 			StringWriter w = new StringWriter();
 			bririlin.unity.form.FormBase top = form.FormManager.getInstance().getTopForm();
 			w.WriteLine("form: " + (top == null ? "(none)" : top.GetType().Name));
+			System.Collections.Generic.List<GUI.Record> shown = new System.Collections.Generic.List<GUI.Record>();
 			foreach (GUI.Record r in GUI.records)
 			{
-				if (r.kind != "Texture" && !string.IsNullOrEmpty(r.text))
+				// Outlined text is drawn several times a pixel or two apart: print it once.
+				if (r.kind != "Texture" && !string.IsNullOrEmpty(r.text)
+					&& !shown.Exists(o => o.text == r.text && Math.Abs(o.rect.x - r.rect.x) <= 2 && Math.Abs(o.rect.y - r.rect.y) <= 2))
 				{
+					shown.Add(r);
 					w.WriteLine(r.kind.ToLowerInvariant() + " " + (int)r.rect.x + "," + (int)r.rect.y + " " + r.text.Replace("\n", "\\n"));
 				}
 			}

@@ -209,7 +209,7 @@ namespace mySystem.util
 				{
 					// Each nested bundle is seeded from the existing element, so fields missing
 					// from the stream survive.
-					Property property = new Property(pros[i]);
+					Property property = new Property(i < pros.Length ? pros[i] : null);
 					property.load(StreamUtil.read(input, true));
 					if (0 <= i && i < pros.Length)
 					{

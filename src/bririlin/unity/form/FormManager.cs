@@ -90,7 +90,11 @@ namespace bririlin.unity.form
 			drawall_ = false;
 			for (int i = (from < 0 ? 0 : from); i < formStack_.Count; i++)
 			{
-				formStack_[i].draw(g);
+				// A form put on the stack during this frame's update is drawn once it has run init.
+				if (formStack_[i].initialized_)
+				{
+					formStack_[i].draw(g);
+				}
 			}
 		}
 

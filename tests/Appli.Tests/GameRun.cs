@@ -1,0 +1,54 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+namespace Appli.Tests
+{
+	/// <summary>Runs the program from its start (example/, the host's part) on lines of input, in a process of
+	/// its own with a fresh persistent data folder, and gives back what it printed.</summary>
+	public sealed class GameRun : IDisposable
+	{
+		public readonly string DataDir = Path.Combine(Path.GetTempPath(), "appli-test-" + Guid.NewGuid().ToString("N"));
+
+		public string Run(string steps, params string[] options)
+		{
+			string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
+			File.WriteAllText(file, steps);
+			ProcessStartInfo start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = AppContext.BaseDirectory };
+			start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "example.dll"));
+			start.ArgumentList.Add("--data");
+			start.ArgumentList.Add(DataDir);
+			foreach (string o in options)
+			{
+				start.ArgumentList.Add(o);
+			}
+			start.ArgumentList.Add(file);
+			using (Process p = Process.Start(start))
+			{
+				p.ErrorDataReceived += (s, e) => { };
+				p.BeginErrorReadLine();
+				string output = p.StandardOutput.ReadToEnd();
+				if (!p.WaitForExit(300000))
+				{
+					p.Kill();
+				}
+				File.Delete(file);
+				return output;
+			}
+		}
+
+		/// <summary>The bytes of one record of the persistent record store RS_SYSTEM.</summary>
+		public byte[] Record(int rec)
+		{
+			return File.ReadAllBytes(Path.Combine(DataDir, "rs0", rec + ".rec"));
+		}
+
+		public void Dispose()
+		{
+			if (Directory.Exists(DataDir))
+			{
+				Directory.Delete(DataDir, true);
+			}
+		}
+	}
+}
