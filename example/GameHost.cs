@@ -146,7 +146,7 @@ namespace example
 			{
 				// Outlined text is drawn several times a pixel or two apart: print it once.
 				if (r.kind != "Texture" && !string.IsNullOrEmpty(r.text)
-					&& !shown.Exists(o => o.text == r.text && Math.Abs(o.rect.x - r.rect.x) <= 2 && Math.Abs(o.rect.y - r.rect.y) <= 2))
+					&& !shown.Exists(o => o.text == r.text && Math.Abs(o.rect.x - r.rect.x) <= 4 && Math.Abs(o.rect.y - r.rect.y) <= 4))
 				{
 					shown.Add(r);
 					w.WriteLine(r.kind.ToLowerInvariant() + " " + (int)r.rect.x + "," + (int)r.rect.y + " " + r.text.Replace("\n", "\\n"));

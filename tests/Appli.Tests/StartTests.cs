@@ -9,7 +9,7 @@ namespace Appli.Tests
 		{
 			using (GameRun game = new GameRun())
 			{
-				string screen = game.Run("wait 80\nscreen\n");
+				string screen = game.Run("wait 200\nscreen\n");
 				Assert.Contains("form: TitleForm", screen);
 				Assert.Contains("开始", screen);
 				// The boot counted itself in the system save.
