@@ -397,6 +397,15 @@ namespace mySystem.surface
 				return;
 			}
 			top.onTouchEvent(e);
+			// A tap sets the area's touch value (type | index) and its extend values on the form.
+			if (e.type == TouchEvent.TYPE_FIRSTTOUCH_FINISH)
+			{
+				top.setTouchValue(e.component.value, e.component.value & 0xffff);
+				foreach (int v in e.component.option != null ? e.component.option.extendValues_ : new int[0])
+				{
+					top.setTouchValue(v, v & 0xffff);
+				}
+			}
 		}
 	}
 }
