@@ -245,6 +245,38 @@ namespace Appli.Tests
 		}
 
 		[Fact]
+		public void SliderAndScrollBar_DragSetsPositionOnFormWhileTouched()
+		{
+			TestForm f = Start();
+			f.onDraw = (t, g) =>
+			{
+				g.drawString("s", 40, 60);
+				appli.surface.GameView.addTouch(g, 19, 40, 60, 60, 20, 0x80000,
+					mySystem.surface.TouchOption.drag(g.getOriginX() + 40, g.getOriginY(), 60, 0, 6, 0).extendValues(0x20000 | 1));
+				appli.surface.GameView.addTouch(g, 12, 200, 60, 5, 100, 0x40000, mySystem.surface.TouchOption.create(new int[] { 20, 10, 0x20000 }));
+			};
+			Frames(1);
+			Rect s = Label("s");
+			float u = bririlin.unity.ui.IApplication.getCurrentApp().getScaleRatio() / 100f;
+			void Drag(float x0, float y0, float x1, float y1)
+			{
+				Input.setMousePosition(s.x + x0 * u, Screen.height - s.y - y0 * u);
+				Input.setMouseButton(0, true);
+				Host.Frame();
+				Input.setMousePosition(s.x + x1 * u, Screen.height - s.y - y1 * u);
+				Host.Frame();
+				Input.setMouseButton(0, false);
+				Host.Frame();
+			}
+
+			Drag(5, 5, 35, 5);	// slider of 6 steps over 60: down at step 0, released at step 3
+			Assert.Equal(new[] { (0x80000, 0), (0x20001, 1), (0x80000, 3), (0x20001, 1), (0x80000, 3), (0x20001, 1) }, f.values);
+			f.values.Clear();
+			Drag(162, 5, 162, 95);	// bar of 20 rows showing 10: top row 0, near the bottom 10
+			Assert.Equal(new[] { 0, 10, 10 }, f.values.Where(v => v.Item1 == 0x40000).Select(v => v.Item2));
+		}
+
+		[Fact]
 		public void TextLayout_WrapsWordsAndLines_AppliesColourAndCentre_TypesOut()
 		{
 			TextLayout typed = new TextLayout();

@@ -10,6 +10,9 @@ namespace Appli.Tests
 	{
 		public readonly string DataDir = Path.Combine(Path.GetTempPath(), "appli-test-" + Guid.NewGuid().ToString("N"));
 
+		/// <summary>Environment variables set on the program's process (e.g. HTTP_PROXY).</summary>
+		public readonly System.Collections.Generic.Dictionary<string, string> Environment = new System.Collections.Generic.Dictionary<string, string>();
+
 		public string Run(string steps, params string[] options)
 		{
 			string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
@@ -23,6 +26,7 @@ namespace Appli.Tests
 				start.ArgumentList.Add(o);
 			}
 			start.ArgumentList.Add(file);
+			foreach (var e in Environment) start.Environment[e.Key] = e.Value;
 			using (Process p = Process.Start(start))
 			{
 				p.ErrorDataReceived += (s, e) => { };

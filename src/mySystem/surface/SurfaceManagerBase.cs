@@ -397,10 +397,14 @@ namespace mySystem.surface
 				return;
 			}
 			top.onTouchEvent(e);
-			// A tap sets the area's touch value (type | index) and its extend values on the form.
-			if (e.type == TouchEvent.TYPE_FIRSTTOUCH_FINISH)
+			// A tap sets the area's touch value (type | index) and its extend values on the form;
+			// a slider or scroll bar sets its position there while touched.
+			TouchComponent c = e.component;
+			int[] scroll = c.option != null ? c.option.scroll_ : null;
+			int pos = c.option == null ? -1 : (scroll == null ? c.option : TouchOption.drag(c.x, c.y, c.w, c.h, scroll[0] - scroll[1] + 1, 0)).sliderValue(e.x, e.y);
+			if (e.type == TouchEvent.TYPE_FIRSTTOUCH_FINISH || pos >= 0 && (e.type == TouchEvent.TYPE_BEGIN || e.type == TouchEvent.TYPE_DRAG))
 			{
-				top.setTouchValue(e.component.value, e.component.value & 0xffff);
+				top.setTouchValue(e.component.value, pos >= 0 ? pos : e.component.value & 0xffff);
 				foreach (int v in e.component.option != null ? e.component.option.extendValues_ : new int[0])
 				{
 					top.setTouchValue(v, v & 0xffff);

@@ -446,7 +446,7 @@ namespace mySystem.ui
 						if (strs[i].StartsWith("at"))
 						{
 							int start = strs[i].IndexOf(")") + 2;
-							int end = strs[i].LastIndexOf("\\");
+							int end = strs[i].LastIndexOf(System.IO.Path.DirectorySeparatorChar);
 							strs[i] = "  " + strs[i].Remove(start, end - start + 1);
 						}
 

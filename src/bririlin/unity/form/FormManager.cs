@@ -58,7 +58,8 @@ namespace bririlin.unity.form
 			}
 			preDraw();
 			Graphics g = canvas != null ? canvas.getGraphics() : null;
-			if (g != null)
+			// With no form left the game has ended: nothing is drawn.
+			if (g != null && formStack_.Count > 0)
 			{
 				drawForms(g);
 				canvas.drawSurfaces(g);

@@ -1,0 +1,85 @@
+using System;
+using System.IO;
+using Xunit;
+
+namespace Appli.Tests
+{
+	public class SupportJobTests
+	{
+		private const string NewGame = "wait 200\ntap 240 400\nwait 20\ntap 240 340\nwait 20\n";
+
+		// GameForm pushes DebugForm on the pad's debug key (KEY_0); select on a row runs it.
+		[Fact]
+		public void DebugForm_RowsAddAndTakeMoneyAndAddFans()
+		{
+			using (GameRun game = new GameRun())
+			{
+				// The two selects first close the new game's talk window under the debug form.
+				string s = game.Run(NewGame + "key 0\nwait 20\nkey select\nkey select\nwait 20\nscreen\n"
+					+ "key down\nkey down\nkey down\nkey select\nwait 5\nscreen\n"
+					+ "key down\nkey down\nkey down\nkey down\nkey down\nkey down\nkey down\nkey down\nkey select\nwait 5\nscreen\n"
+					+ "key up\nkey up\nkey up\nkey up\nkey up\nkey up\nkey up\nkey up\nkey up\nkey select\nwait 10\nscreen\n");
+				string[] screens = s.Split("form: ");
+				Assert.StartsWith("DebugForm", screens[1]);
+				Assert.Contains("260,124 0金", screens[1]);
+				Assert.Contains("260,124 10000金", screens[2]);
+				Assert.Contains("260,348 9000金", screens[3]);
+				Assert.Contains("ファン層が200人追加されました", screens[4]);
+			}
+		}
+
+		// load(dir) takes sprites and textures from Sprites/dir only, controllers from Animations/dir.
+		[Fact]
+		public void ResourceManager_LoadsOneFolder()
+		{
+			string res = Path.Combine(AppContext.BaseDirectory, "Resources");
+			string dir = "j4_" + Guid.NewGuid().ToString("N");
+			byte[] png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNk+M9QDwADhgGAWjR9awAAAABJRU5ErkJggg==");
+			string[] made = { Path.Combine(res, "Sprites", dir), Path.Combine(res, "Sprites", dir + "_other"), Path.Combine(res, "Animations", dir) };
+			foreach (string d in made) Directory.CreateDirectory(d);
+			File.WriteAllBytes(Path.Combine(made[0], "a.png"), png);
+			File.WriteAllBytes(Path.Combine(made[0], "b.png"), png);
+			File.WriteAllBytes(Path.Combine(made[1], "c.png"), png);
+			UnityEngine.GameObject go = new UnityEngine.GameObject("rm");
+			try
+			{
+				ResourceManager rm = go.AddComponent<ResourceManager>();
+				rm.load(dir);
+				// The stand-in makes no sprites, only textures.
+				Assert.Empty(rm.spr);
+				Assert.Equal(2, rm.tex.Length);
+				Assert.Empty(rm.ani);
+			}
+			finally
+			{
+				UnityEngine.Object.Destroy(go);
+				foreach (string d in made) Directory.Delete(d, true);
+			}
+		}
+
+		// On Android the first boots register; the stand-in refuses, the boot shows the platform
+		// error dialog with the server's answer, and answering it ends the game.
+		[Fact]
+		public void Server_RegistrationRefused_BootEndsAtErrorDialog()
+		{
+			StubServer.StubServer server = new StubServer.StubServer();
+			server.Start(0);
+			try
+			{
+				using (GameRun game = new GameRun())
+				{
+					game.Environment["HTTP_PROXY"] = "http://127.0.0.1:" + server.Port;
+					string s = game.Run("wait 60\nscreen\ntap 240 512\nwait 5\nscreen\n", "--platform", "android");
+					Assert.Contains("form: BootForm", s);
+					Assert.Contains("box 48,240 错误\\n\\n403 Forbidden", s);
+					// The game ended on the answer: the second screen was never printed.
+					Assert.Single(s.Split("form: "), p => p.Length > 0);
+				}
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
+	}
+}
