@@ -56,6 +56,8 @@ namespace example
 				case "tap": Tap(int.Parse(w[1]), int.Parse(w[2])); break;
 				case "drag": Drag(int.Parse(w[1]), int.Parse(w[2]), int.Parse(w[3]), int.Parse(w[4])); break;
 				case "key": Key(w[1]); break;
+				case "hold": Input.setKey(KeyOf(w[1]), true); break;
+				case "release": Input.setKey(KeyOf(w[1]), false); break;
 				case "text": BririlinPlugin.MainPanel.setHostAnswer(line.Trim().Substring(4).Trim()); Frames(2); break;
 				case "screen": out_.Write(Screen()); break;
 				case "quit": return false;

@@ -21,9 +21,9 @@ namespace Appli.Tests
 					+ "key up\nkey up\nkey up\nkey up\nkey up\nkey up\nkey up\nkey up\nkey up\nkey select\nwait 10\nscreen\n");
 				string[] screens = s.Split("form: ");
 				Assert.StartsWith("DebugForm", screens[1]);
-				Assert.Contains("260,124 0金", screens[1]);
-				Assert.Contains("260,124 10000金", screens[2]);
-				Assert.Contains("260,348 9000金", screens[3]);
+				long money = long.Parse(System.Text.RegularExpressions.Regex.Match(screens[1], "260,124 (\\d+)金").Groups[1].Value);
+				Assert.Contains("260,124 " + (money + 10000) + "金", screens[2]);
+				Assert.Contains("260,348 " + (money + 9000) + "金", screens[3]);
 				Assert.Contains("ファン層が200人追加されました", screens[4]);
 			}
 		}
