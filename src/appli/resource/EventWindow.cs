@@ -913,7 +913,8 @@ namespace appli.resource
                 }
             }
             gc_.setColor(g, MyCanvas.DEFAULT_COLOR_BLACK);
-            gc_.drawString(g, ap_.cardList[useCardList_[useCardFocus_]].explain, 16, 190);
+            if (useCardList_[useCardFocus_] != AppData.ERR_NUM)
+                gc_.drawString(g, ap_.cardList[useCardList_[useCardFocus_]].explain, 16, 190);
         }
 
         public static EventWindow createOpenTourWindow(int after, TourList list)

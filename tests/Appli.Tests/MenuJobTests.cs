@@ -1,0 +1,108 @@
+using System.Text;
+using Xunit;
+
+namespace Appli.Tests
+{
+	/// <summary>The jobs of the main game's menus and event windows, run from the start as a user would.</summary>
+	public class MenuJobTests
+	{
+		// Boots, starts a new game in the empty slot and reads the welcome talk to its end.
+		private const string NewGame = "wait 200\ntap 200 340\nwait 20\ntap 230 330\nwait 5\ntext Taro\nwait 40\nscreen\n"
+			+ "tap 240 500\nwait 10\ntap 240 500\nwait 30\n";
+
+		// Opens the menu (soft key 2), moves the main focus down by main, opens it, then its sub entry sub.
+		private static string Menu(int main, int sub)
+		{
+			StringBuilder s = new StringBuilder("key soft2\nwait 5\n");
+			for (int i = 0; i < main; i++) s.Append("key down\n");
+			s.Append("key select\nwait 5\n");
+			for (int i = 0; i < sub; i++) s.Append("key down\n");
+			return s.Append("key select\nwait 10\n").ToString();
+		}
+
+		private const string Close = "key soft2\nwait 10\n";
+
+		private static string[] Screens(string output)
+		{
+			return output.Split("form: ");
+		}
+
+		[Fact]
+		public void TalkThenInfoWindowsOpenFromTheMenu()
+		{
+			using (GameRun game = new GameRun())
+			{
+				// The menu keeps its main focus (info, 3) after a window closes; tackle is at 2.
+				string[] s = Screens(game.Run(NewGame
+					+ Menu(3, 1) + "key right\nwait 5\nscreen\n" + Close
+					+ Menu(0, 0) + "screen\n" + Close
+					+ "key soft2\nwait 5\nkey up\nkey select\nwait 5\nkey select\nwait 10\nscreen\n"));
+				Assert.Equal(5, s.Length);
+				// talk: the player's name is put into the welcome
+				Assert.Contains("ようこそ轻松自然公园さん。", s[1]);
+				// money table: right turns to page 2 of 3 (last month)
+				Assert.Contains("収支集計 2/3", s[2]);
+				Assert.Contains("先月", s[2]);
+				// fan table by category and sex
+				Assert.Contains("ファンゾーン", s[3]);
+				Assert.Contains("男性", s[3]);
+				// tackle change: the rod owned at the start with its casting length
+				Assert.Contains("道具の交換", s[4]);
+				Assert.Contains("竿 Lv1", s[4]);
+				Assert.Contains("5.1m", s[4]);
+			}
+		}
+
+		[Fact]
+		public void ResearchInvestmentIsSavedAndContinued()
+		{
+			using (GameRun game = new GameRun())
+			{
+				// research: two steps of 10,000 right, down to decide, select
+				string invest = Menu(1, 1) + "key select\nwait 3\nkey right\nkey right\nkey down\nkey select\nwait 5\nscreen\n"
+					+ "key select\nwait 10\n" + Close + "wait 10\n";
+				// the main focus stays on action (1): system is three down
+				string save = Menu(3, 0) + "screen\nkey select\nwait 10\n";
+				string[] s = Screens(game.Run(NewGame + invest + save));
+				Assert.Contains("投资了20,000金", s[2]);
+				Assert.Contains("480,000", s[2]);
+				Assert.Contains("タップするとタイトルに戻ります", s[3]);
+				// the game went into record RSSYS_SAVE1 with its name
+				Assert.Contains("轻松自然公园", Encoding.UTF8.GetString(game.Record(1)));
+
+				// continue it: the slot shows the saved money, and the game comes back with the investment
+				s = Screens(game.Run("wait 200\ntap 200 340\nwait 20\nscreen\ntap 230 330\nwait 10\ntap 230 330\nwait 40\n"
+					+ Menu(1, 1) + "screen\n"));
+				Assert.Contains(" 1年 1月1周", s[1]);
+				Assert.Contains("480,000金", s[1]);
+				Assert.Contains("480,000", s[2]);
+				Assert.Contains("20,000金", s[2]);
+				Assert.DoesNotContain("ようこそ", s[2]);
+			}
+		}
+
+		[Fact]
+		public void SettingIsKeptHelpPagesAndBackToTitle()
+		{
+			using (GameRun game = new GameRun())
+			{
+				string[] s = Screens(game.Run(NewGame
+					+ Menu(4, 1) + "key down\nkey right\nwait 5\nscreen\n" + Close
+					+ Menu(0, 2) + "screen\nkey right\nwait 5\nscreen\n" + Close
+					+ Menu(0, 4) + "screen\nkey left\nkey select\nwait 20\nscreen\n"));
+				// settings: BGM volume 3 -> 4
+				Assert.Contains("label 150,240 4", s[2]);
+				// help pages
+				Assert.Contains("あそびかた 1/2", s[3]);
+				Assert.Contains("あそびかた 2/2", s[4]);
+				// back to title asks first (focus on no); left then select answers yes
+				Assert.Contains("直接返回标题画面吗", s[5]);
+				Assert.StartsWith("TitleForm", s[6]);
+
+				// the setting was kept in the system save: a new boot shows it again
+				s = Screens(game.Run(NewGame + Menu(4, 1) + "screen\n"));
+				Assert.Contains("label 150,240 4", s[2]);
+			}
+		}
+	}
+}
