@@ -404,8 +404,8 @@ namespace mySystem.surface
 			int pos = c.option == null ? -1 : (scroll == null ? c.option : TouchOption.drag(c.x, c.y, c.w, c.h, scroll[0] - scroll[1] + 1, 0)).sliderValue(e.x, e.y);
 			if (e.type == TouchEvent.TYPE_FIRSTTOUCH_FINISH || pos >= 0 && (e.type == TouchEvent.TYPE_BEGIN || e.type == TouchEvent.TYPE_DRAG))
 			{
-				top.setTouchValue(e.component.value, pos >= 0 ? pos : e.component.value & 0xffff);
-				foreach (int v in e.component.option != null ? e.component.option.extendValues_ : new int[0])
+				top.setTouchValue(c.value, pos >= 0 ? pos : c.value & 0xffff);
+				foreach (int v in c.option != null ? c.option.extendValues_ : new int[0])
 				{
 					top.setTouchValue(v, v & 0xffff);
 				}
