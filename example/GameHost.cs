@@ -55,6 +55,7 @@ namespace example
 				case "wait": Frames(w.Length > 1 ? int.Parse(w[1]) : 1); break;
 				case "tap": Tap(int.Parse(w[1]), int.Parse(w[2])); break;
 				case "drag": Drag(int.Parse(w[1]), int.Parse(w[2]), int.Parse(w[3]), int.Parse(w[4])); break;
+				case "pinch": Pinch(int.Parse(w[1]), int.Parse(w[2]), int.Parse(w[3]), int.Parse(w[4])); break;
 				case "key": Key(w[1]); break;
 				case "hold": Input.setKey(KeyOf(w[1]), true); break;
 				case "release": Input.setKey(KeyOf(w[1]), false); break;
@@ -95,6 +96,25 @@ namespace example
 				Frames(1);
 			}
 			Input.setMouseButton(0, false);
+			Frames(2);
+		}
+
+		/// <summary>Two touches level about (x, y) moving from d1 to d2 apart over a few frames, then lifted.</summary>
+		public void Pinch(int x, int y, int d1, int d2)
+		{
+			const int steps = 5;
+			float uy = UnityEngine.Screen.height - y;
+			float prev = d1;
+			for (int i = 0; i <= steps; i++)
+			{
+				float d = d1 + (d2 - d1) * i / (float)steps;
+				float m = (d - prev) / 2;
+				Input.setTouches(new Touch { position = new Vector2(x - d / 2, uy), deltaPosition = new Vector2(-m, 0) },
+					new Touch { position = new Vector2(x + d / 2, uy), deltaPosition = new Vector2(m, 0) });
+				prev = d;
+				Frames(1);
+			}
+			Input.setTouches();
 			Frames(2);
 		}
 

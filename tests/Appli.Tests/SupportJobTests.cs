@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Xunit;
+using appli.resource;
 
 namespace Appli.Tests
 {
@@ -79,6 +80,32 @@ namespace Appli.Tests
 			finally
 			{
 				server.Stop();
+			}
+		}
+
+		// A pinch zooms the map (FieldMapManager scale 100 -> 200; MyCamera's Unity camera draws
+		// nothing), so a tap off centre lands on a nearer cell; a drag hides the cursor's cell name.
+		// Saving writes the system save, with MyCamera's fps figures, to record 0.
+		[Fact]
+		public void Camera_PinchZoomsMapDragHidesCursor_SaveKeepsFps()
+		{
+			using (GameRun game = new GameRun())
+			{
+				string s = game.Run(NewGame + "key select\nkey select\nwait 20\npinch 240 400 100 300\nwait 3\n"
+					+ "tap 240 300\nwait 3\ntap 240 300\nwait 3\nscreen\ndrag 240 400 440 200\nscreen\n"
+					+ "key soft2\nwait 5\nkey down\nkey down\nkey down\nkey down\nkey select\nwait 5\nkey select\nwait 10\nscreen\n");
+				string[] screens = s.Split("form: ");
+				// Unzoomed the same taps land on 草原3.
+				Assert.Contains("210,70 草原2", screens[1]);
+				Assert.DoesNotContain("210,70", screens[2]);
+				Assert.Contains("タップするとタイトルに戻ります", screens[3]);
+				mySystem.util.Property sys = new mySystem.util.Property();
+				sys.load(game.Record(AppData.RSSYS_SYSSAVE));
+				// The boot saved the defaults 0, 999, 0; the game paces itself at 20 frames a second.
+				int max = sys.ints[AppData.SYSSAVEI_FPS_MAX], min = sys.ints[AppData.SYSSAVEI_FPS_MIN];
+				Assert.InRange(min, 1, max);
+				Assert.InRange(max, min, 25);
+				Assert.InRange(sys.ints[AppData.SYSSAVEI_FPS_AVE], 1, 25);
 			}
 		}
 	}
