@@ -1,0 +1,102 @@
+using System.Linq;
+using System.Text;
+using Xunit;
+
+namespace Appli.Tests
+{
+	/// <summary>The jobs of the event windows (news, card shop, harvest, titles, rankings) and quitting, run from the start.</summary>
+	public class EventJobTests
+	{
+		// Boots, starts a new game in the empty slot and closes the welcome talk.
+		private const string NewGame = "wait 100\ntap 240 400\nwait 20\ntap 240 340\nwait 20\nkey select\nwait 10\nkey select\nwait 30\n";
+
+		private static string Keys(string key, int n)
+		{
+			return string.Concat(Enumerable.Repeat("key " + key + "\n", n));
+		}
+
+		// Opens the menu (soft key 2), moves the main focus down by main, opens it, then its sub entry sub.
+		private static string Menu(int main, int sub)
+		{
+			return "key soft2\nwait 5\n" + Keys("down", main) + "key select\nwait 5\n" + Keys("down", sub) + "key select\nwait 10\n";
+		}
+
+		// Runs the focused debug row and closes the dialog it shows.
+		private const string DebugRow = "key select\nwait 10\nkey select\nwait 10\n";
+
+		private static string[] Screens(string output)
+		{
+			return output.Split("form: ");
+		}
+
+		[Fact]
+		public void NewsIsReadAndCardShopSellsInWeekThree()
+		{
+			using (GameRun game = new GameRun())
+			{
+				// debug rows: news (4 up from the top) is read and closed; the inheritance test (4 more up)
+				// lets the game speed be set to fast in the settings, so week 3 of month 1 comes sooner
+				string steps = NewGame + "key 0\nwait 10\n" + Keys("up", 4) + "key select\nwait 10\nscreen\nkey select\nwait 10\nscreen\n"
+					+ Keys("up", 4) + DebugRow + "key soft2\nwait 10\n" + Menu(4, 1) + "key left\nwait 5\nkey soft2\nwait 10\n"
+					+ "wait 220\nscreen\nkey select\nwait 5\nscreen\nkey select\nwait 5\nscreen\n"
+					+ "key select\nwait 5\nkey select\nwait 5\nscreen\nkey soft2\nwait 5\nkey select\nwait 5\nscreen\n";
+				string[] s = Screens(game.Run(steps));
+				Assert.Equal(8, s.Length);
+				// news window, and select on its last page closes it back to the debug rows
+				Assert.Contains("ニュースです。", s[1]);
+				Assert.DoesNotContain("ニュース", s[2]);
+				Assert.Contains("新闻", s[2]);
+				// the card seller's greeting, then the stock with card 25 first
+				Assert.Contains("会話ウィンドウ", s[3]);
+				Assert.Contains("カード屋", s[4]);
+				Assert.Contains("label 40,194 カード25", s[4]);
+				Assert.Contains("label 400,194 0", s[4]);
+				// buying takes its price and puts it in stock
+				Assert.Contains("カード25買う", s[5]);
+				Assert.Contains("499,900", s[5]);
+				Assert.Contains("label 400,194 1", s[6]);
+				Assert.Contains("499,900", s[6]);
+				// soft key 2 and the goodbye talk leave the shop
+				Assert.Contains("設定メニュー", s[7]);
+				Assert.DoesNotContain("カード", s[7]);
+			}
+		}
+
+		[Fact]
+		public void HarvestTitlesRankingThenQuit()
+		{
+			using (GameRun game = new GameRun())
+			{
+				// debug rows: all titles (6 down), all specialties +10 (14 further down)
+				string steps = NewGame + "key 0\nwait 10\n" + Keys("down", 6) + DebugRow + Keys("down", 14) + DebugRow + "key soft2\nwait 10\n"
+					// action > harvest: no keeps it, yes uses one
+					+ Menu(1, 2) + "screen\nkey select\nwait 5\nscreen\nkey left\nkey select\nwait 10\nscreen\n"
+					+ "key select\nwait 5\nkey select\nwait 5\nkey select\nwait 5\nscreen\nkey select\nwait 30\nkey select\nwait 5\n"
+					+ Menu(0, 2) + "screen\nkey soft2\nwait 10\n"
+					// info (two below action) > titles, then rankings page 2
+					+ Menu(2, 0) + "screen\nkey soft2\nwait 10\n"
+					+ Menu(0, 3) + "key right\nwait 5\nscreen\nkey soft2\nwait 10\n"
+					// back key on the map: no keeps playing, yes ends the game
+					+ "key back\nwait 10\ntap 326 510\nwait 10\nscreen\nkey back\nwait 10\nscreen\ntap 150 510\nwait 10\nscreen\n";
+				string[] s = Screens(game.Run(steps));
+				Assert.Equal(10, s.Length);
+				Assert.Contains("観光名物", s[1]);
+				Assert.Contains("10个", s[1]);
+				Assert.Contains("label 180,346 是", s[2]);
+				Assert.Contains("10个", s[3]);
+				// the used specialty draws guests, and one fewer is left
+				Assert.Contains("应该能吸引来很多的人。", s[4]);
+				Assert.Contains("9个", s[5]);
+				// the earned title with its date
+				Assert.Contains("label 214,152 新人", s[6]);
+				Assert.Contains("1年 1月 1周", s[6]);
+				// rankings: page 2 of 3, the park out of the top six
+				Assert.Contains("人気 2/3", s[7]);
+				Assert.Contains("榜外", s[7]);
+				Assert.Contains("轻松自然公园", s[7]);
+				Assert.DoesNotContain("结束游戏", s[8]);
+				Assert.Contains("box 48,240 确认\\n\\n结束游戏", s[9]);
+			}
+		}
+	}
+}
