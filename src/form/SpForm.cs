@@ -49,6 +49,8 @@ public class SpForm:MyFormBase{
     private bool startRecv_;
     private static readonly int DIALOG_RESTART = 99;
     private Dialog dialog2_;
+    // the platform yes/no dialog of showDialog, until it is answered
+    private Dialog sysDialog_;
     private InputStream bais_;
     private byte[] write_;
     private bool restart_;
@@ -323,6 +325,14 @@ public class SpForm:MyFormBase{
             dialog2_ = null;
         }
         
+        if (sysDialog_ != null) {
+            if (sysDialog_.getResult() == -1) {
+                return true;
+            }
+            be = new SubForm(SubForm.TYPE_DIALOG);
+            be.result_ = sysDialog_.getResult() == Dialog.BUTTON_YES ? 0 : 1;
+            sysDialog_ = null;
+        }
         if (be != null) {
             if (state_ == STATE_MAIN) {
                 if (be.result_ == 0) {
@@ -737,6 +747,11 @@ public class SpForm:MyFormBase{
             Dialog dialog = new Dialog(dialogType, "消息"); 
             dialog.setText(text);
             int num = dialog.show();
+            // On the main thread show() gives -1: update() waits for the answer.
+            if (num == -1 && dialogType == Dialog.DIALOG_YESNO) {
+                sysDialog_ = dialog;
+                return;
+            }
             if (dialogType == Dialog.DIALOG_YESNO) {
                 be = new SubForm(SubForm.TYPE_DIALOG);
                 if (num == Dialog.BUTTON_YES) {

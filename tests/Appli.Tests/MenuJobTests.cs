@@ -104,5 +104,20 @@ namespace Appli.Tests
 				Assert.Contains("label 150,240 4", s[2]);
 			}
 		}
+
+		// A tapped row sets its value on the game form (routed to the menu) before its SELECT, so the
+		// tapped entry opens, not the focused one (the card list at focus 0).
+		[Fact]
+		public void TappedMenuRowsOpenTheirOwnEntries()
+		{
+			using (GameRun game = new GameRun())
+			{
+				// fishing, then its tackle; after closing, the mini menu's info, then its money table
+				string[] s = Screens(game.Run(NewGame + "key soft2\nwait 5\ntap 70 219\nwait 5\ntap 180 222\nwait 10\nscreen\n" + Close
+					+ "tap 20 268\nwait 10\ntap 180 350\nwait 10\nscreen\n"));
+				Assert.Contains("道具の交換", s[2]);
+				Assert.Contains("収支集計 1/3", s[3]);
+			}
+		}
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Xunit;
 using appli.resource;
 
@@ -8,6 +9,16 @@ namespace Appli.Tests
 	public class SupportJobTests
 	{
 		private const string NewGame = "wait 200\ntap 240 400\nwait 20\ntap 240 340\nwait 20\n";
+
+		// Desktop: a new game in slot 2, its welcome talk, the soft key's save.
+		private const string SaveInSlotTwo = "wait 30\ntap 240 400\nwait 5\ntap 240 345\nwait 3\nkey right\ntap 240 326\nwait 13\n"
+			+ "tap 240 400\nwait 5\ntap 240 400\nwait 5\nkey soft1\nwait 10\n";
+		// Android: # held while the refused registration's error is answered opens SpForm.
+		private const string ToSpForm = "wait 60\nhold #\ntap 240 512\nwait 5\nrelease #\nwait 20\n";
+		// the platform dialog's buttons
+		private const string DialogYes = "tap 150 510\nwait 3\n";
+		private const string DialogNo = "tap 326 510\nwait 3\n";
+		private const string DialogOk = "tap 240 512\nwait 3\n";
 
 		// GameForm pushes DebugForm on the pad's debug key (KEY_0); select on a row runs it.
 		[Fact]
@@ -106,6 +117,44 @@ namespace Appli.Tests
 				Assert.InRange(min, 1, max);
 				Assert.InRange(max, min, 25);
 				Assert.InRange(sys.ints[AppData.SYSSAVEI_FPS_AVE], 1, 25);
+			}
+		}
+
+		// SpForm sends slot 2 (its 是 answered on the platform dialog) as "save", '0', the appli type,
+		// the slot index, then the record with its length; in DEBUG its inquiry code gets it back
+		// into slot 1, and an unknown code is refused (NG -200).
+		[Fact]
+		public void SpForm_SendsASaveAndGetsItBackByItsInquiryCode()
+		{
+			StubServer.StubServer server = new StubServer.StubServer();
+			server.Start(0);
+			try
+			{
+				using (GameRun game = new GameRun())
+				{
+					game.Run(SaveInSlotTwo);
+					byte[] rec = game.Record(2);
+					game.Environment["HTTP_PROXY"] = "http://127.0.0.1:" + server.Port;
+					string s = game.Run(ToSpForm + "key down\nkey down\nkey down\nkey select\nwait 5\nscreen\n" + DialogYes + "wait 40\nscreen\n", "--platform", "android");
+					Assert.Contains("发送询问数据\\n不会发送个人情报", s);
+					// The sending ended the game: the second screen was never printed.
+					Assert.Equal(2, s.Split("form: ").Length);
+					byte[] head = { (byte)'s', (byte)'a', (byte)'v', (byte)'e', 48, (byte)mySystem.common.Config.APPLITYPE_ANDROID, 1,
+						(byte)(rec.Length >> 24), (byte)(rec.Length >> 16), (byte)(rec.Length >> 8), (byte)rec.Length };
+					Assert.Equal(head.Concat(rec), server.GetUpload(server.LastSaveDate, "save"));
+					Assert.Contains("save2", System.Text.Encoding.UTF8.GetString(server.GetUpload(server.LastSaveDate, "info")));
+
+					Assert.NotEqual(rec, game.Record(1));
+					s = game.Run(ToSpForm + "key up\nkey select\nwait 5\n" + DialogNo + "text nosuchcode\nwait 20\nscreen\n"
+						+ DialogOk + "key select\nwait 5\n" + DialogNo + "text " + server.LastSaveDate + "\nwait 30\nscreen\n", "--platform", "android");
+					Assert.Contains("失败\\n\\n不存在对应的数据。", s);
+					Assert.Equal(2, s.Split("form: ").Length);
+					Assert.Equal(rec, game.Record(1));
+				}
+			}
+			finally
+			{
+				server.Stop();
 			}
 		}
 	}

@@ -32,7 +32,7 @@ namespace mySystem.util
 		{
 			while (true)
 			{
-				int num = value.IndexOf(oldStr);
+				int num = value.IndexOf(oldStr, StringComparison.Ordinal);
 				if (num == -1)
 				{
 					break;
