@@ -98,5 +98,35 @@ namespace Appli.Tests
 				Assert.Contains("box 48,240 确认\\n\\n结束游戏", s[9]);
 			}
 		}
+
+		[Fact]
+		public void UsedCardChangesWastelandByTheCardRule()
+		{
+			using (GameRun game = new GameRun())
+			{
+				// debug row: all cards +5 (18 down); menu > card list, up wraps to card 25
+				string list = "key soft2\nwait 5\nkey select\nwait 5\nkey up\nwait 5\nscreen\n";
+				string steps = NewGame + "key 0\nwait 10\n" + Keys("down", 18) + DebugRow + "key soft2\nwait 10\n" + list
+					// the cursor starts on the office: refused; a tap moves it to the wasteland, a second confirms
+					+ "key select\nwait 10\nkey select\nwait 5\nscreen\ntap 400 260\nwait 20\nscreen\ntap 400 260\nwait 80\nscreen\n"
+					+ "key select\nwait 5\nscreen\nkey select\nwait 20\n" + list + "key soft2\nwait 10\nkey select\nwait 10\nscreen\n";
+				string[] s = Screens(game.Run(steps));
+				Assert.Equal(8, s.Length);
+				Assert.Contains("130/30张", s[1]);
+				Assert.Contains("label 40,418 カード25", s[1]);
+				Assert.Contains("label 402,418 5", s[1]);
+				// a change card does not work on the office
+				Assert.Contains("工事を使えません。", s[2]);
+				Assert.Contains("荒地", s[3]);
+				// change.txt: card 25 used once on wasteland makes it grassland 2
+				Assert.Contains("对「荒地」使用カード251张", s[4]);
+				Assert.Contains("变成了草原2", s[5]);
+				// one card fewer in stock, and the chip's menu names the new panel
+				Assert.Contains("129/30张", s[6]);
+				Assert.Contains("label 402,418 4", s[6]);
+				Assert.Contains("草原2", s[7]);
+				Assert.Contains("改良", s[7]);
+			}
+		}
 	}
 }
