@@ -1,6 +1,6 @@
 // The host's part, as the Unity scene and player would do it: builds the scene's objects, runs the
 // frame loop and turns lines of input into touches, keys and text answers.
-//   dotnet run --project example -- [--width W] [--height H] [--platform android] [--data DIR] [steps.txt]
+//   dotnet run --project example -- [--width W] [--height H] [--platform android|iphone] [--data DIR] [steps.txt]
 using System;
 using System.IO;
 using UnityEngine;
@@ -18,7 +18,7 @@ namespace example
 				{
 					case "--width": Screen.width = int.Parse(args[++i]); break;
 					case "--height": Screen.height = int.Parse(args[++i]); break;
-					case "--platform": Application.platform = args[++i].ToLowerInvariant() == "android" ? RuntimePlatform.Android : RuntimePlatform.WindowsPlayer; break;
+					case "--platform": Application.platform = Platform(args[++i].ToLowerInvariant()); break;
 					case "--data": Application.persistentDataPath = args[++i]; break;
 					default: steps = args[i]; break;
 				}
@@ -29,6 +29,11 @@ namespace example
 				host.Run(input);
 			}
 			return 0;
+		}
+
+		private static RuntimePlatform Platform(string name)
+		{
+			return name == "android" ? RuntimePlatform.Android : name == "iphone" ? RuntimePlatform.IPhonePlayer : RuntimePlatform.WindowsPlayer;
 		}
 	}
 }

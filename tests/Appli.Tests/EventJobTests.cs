@@ -1,3 +1,6 @@
+using System;
+using System.Buffers.Binary;
+using System.IO;
 using System.Linq;
 using System.Text;
 using Xunit;
@@ -27,6 +30,42 @@ namespace Appli.Tests
 		private static string[] Screens(string output)
 		{
 			return output.Split("form: ");
+		}
+
+		// Puts a present on every ground chip of slot 1's save. The map (FieldMapManager.save) follows its
+		// 6x6 size; a chip (MapChip2.save) is 22 ints (defType second, presentFlag 18th), three lists of int
+		// arrays, then three int arrays.
+		private static void MarkPresents(GameRun game)
+		{
+			string file = Path.Combine(game.DataDir, "rs0", "1.rec");
+			byte[] b = File.ReadAllBytes(file);
+			int p = b.AsSpan().IndexOf(new byte[] { 0, 0, 0, 6, 0, 0, 0, 6 }) + 8;
+			for (int chip = 0; chip < 36; chip++)
+			{
+				if (Int(b, p + 4) == 1)
+				{
+					Array.Clear(b, p + 17 * 4, 4);
+				}
+				p += 22 * 4;
+				for (int list = 0; list < 3; list++)
+				{
+					int n = Int(b, p);
+					p += 4;
+					for (int i = 0; i < n; i++) p = SkipArray(b, p);
+				}
+				for (int i = 0; i < 3; i++) p = SkipArray(b, p);
+			}
+			File.WriteAllBytes(file, b);
+		}
+
+		private static int Int(byte[] b, int p)
+		{
+			return BinaryPrimitives.ReadInt32BigEndian(b.AsSpan(p));
+		}
+
+		private static int SkipArray(byte[] b, int p)
+		{
+			return p + 4 + Math.Max(Int(b, p), 0) * 4;
 		}
 
 		[Fact]
@@ -96,6 +135,42 @@ namespace Appli.Tests
 				Assert.Contains("轻松自然公园", s[7]);
 				Assert.DoesNotContain("结束游戏", s[8]);
 				Assert.Contains("box 48,240 确认\\n\\n结束游戏", s[9]);
+			}
+		}
+
+		[Fact]
+		public void PresentIsKeptOnNoAndAppraisedForItsDoubledCost()
+		{
+			using (GameRun game = new GameRun())
+			{
+				game.Run(NewGame + "key soft1\nwait 10\n");
+				MarkPresents(game);
+				// continue slot 1; the cursor goes onto grass and select opens its present
+				string steps = "wait 30\ntap 240 400\nwait 5\ntap 240 345\nwait 3\ntap 240 326\nwait 3\ntap 240 326\nwait 13\n"
+					+ "drag 240 400 100 300\nwait 10\nkey select\nwait 20\nscreen\nkey right\nwait 5\nkey select\nwait 10\nscreen\n"
+					// again, +5% (key 2), 是, the appraisal and its result
+					+ "key select\nwait 10\nkey 2\nwait 5\nscreen\nkey select\nwait 100\nkey select\nwait 5\nkey select\nwait 10\nscreen\n"
+					// action > harvest, then the chip again
+					+ Menu(1, 2) + "screen\nkey soft2\nwait 10\nkey select\nwait 20\nscreen\n";
+				string[] s = Screens(game.Run(steps));
+				Assert.Equal(7, s.Length);
+				Assert.Contains("谜之收获物", s[1]);
+				Assert.Contains("名物的可能性 65%", s[1]);
+				Assert.Contains("2,000金", s[1]);
+				// 否 closes it and costs nothing
+				Assert.DoesNotContain("谜之收获物", s[2]);
+				Assert.Contains("500,000", s[2]);
+				// each +5% doubles the cost
+				Assert.Contains("名物的可能性 70%", s[3]);
+				Assert.Contains("4,000金", s[3]);
+				// the first appraisal always finds the chip's specialty
+				Assert.Contains("496,000", s[4]);
+				Assert.DoesNotContain("谜之收获物", s[4]);
+				Assert.Contains("label 90,220 名物", s[5]);
+				Assert.Contains("label 346,220 1个", s[5]);
+				// the present is gone: select opens the chip's menu
+				Assert.Contains("草原2", s[6]);
+				Assert.Contains("改良", s[6]);
 			}
 		}
 

@@ -17,8 +17,7 @@ namespace Appli.Tests
 		[Fact]
 		public void IntroSkipStartAndSlotPickerStartANewGameInSlotTwo()
 		{
-			// The name panel is the Android path, which registers first; the registration stand-in refuses,
-			// so the new game here takes the desktop's default name.
+			// Off devices there is no name panel: the new game here takes the default name.
 			using (GameRun game = new GameRun())
 			{
 				string[] s = game.Run("wait 30\nscreen\ntap 240 400\nwait 5\nscreen\ntap 240 345\nwait 3\nkey right\nscreen\n"
@@ -91,6 +90,19 @@ namespace Appli.Tests
 				Assert.StartsWith("RankForm", s[4]);
 				Assert.DoesNotContain("最高金額", s[4]);
 				Assert.StartsWith("TitleForm", s[5]);
+			}
+		}
+
+		[Fact]
+		public void NewGameOnAnIphoneTakesTheNameFromThePanel()
+		{
+			// iPhone asks for the park's name in the native panel; the code registers on Android only.
+			using (GameRun game = new GameRun())
+			{
+				string s = game.Run(Title + Row + "wait 10\ntext 太郎公园\nwait 40\nscreen\ntap 240 400\nwait 30\ntap 240 400\nwait 30\nkey soft1\nwait 10\n",
+					"--platform", "iphone");
+				Assert.Contains("ようこそ太郎公园さん", s);
+				Assert.Contains("太郎公园", System.Text.Encoding.UTF8.GetString(game.Record(1)));
 			}
 		}
 
