@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using Xunit;
+using appli.resource;
+using appli.script;
 
 namespace Appli.Tests
 {
@@ -42,9 +44,9 @@ namespace Appli.Tests
 			int p = b.AsSpan().IndexOf(new byte[] { 0, 0, 0, 6, 0, 0, 0, 6 }) + 8;
 			for (int chip = 0; chip < 36; chip++)
 			{
-				if (Int(b, p + 4) == 1)
+				if (Int(b, p + 4) == MapChip2.DEF_TYPE_GROUND)
 				{
-					Array.Clear(b, p + 17 * 4, 4);
+					BinaryPrimitives.WriteInt32BigEndian(b.AsSpan(p + 17 * 4), AppData.YES);
 				}
 				p += 22 * 4;
 				for (int list = 0; list < 3; list++)
