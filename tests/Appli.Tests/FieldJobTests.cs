@@ -72,12 +72,15 @@ namespace Appli.Tests
 			using (GameRun game = new GameRun())
 			{
 				string s = game.Run(NewGame +
-					"drag 240 400 100 300\nwait 10\nkey select\nwait 20\nkey select\nwait 20\nscreen\ntap 420 615\nwait 10\nscreen\n");
+					"drag 240 400 100 300\nwait 10\nkey select\nwait 20\nkey select\nwait 20\nscreen\nkey select\nwait 5\nscreen\ntap 420 615\nwait 10\nscreen\n");
 				string[] parts = s.Split("form: GameForm");
-				Assert.Equal(3, parts.Length);
+				Assert.Equal(4, parts.Length);
 				Assert.Contains("使用卡牌  0中  0/30张", parts[1]);
 				// the whole frame was drawn, down to the soft key
 				Assert.Contains("もどる", parts[1]);
+				// select on the empty list chooses nothing: the list stays, with no error dialog
+				Assert.Contains("使用卡牌  0中  0/30张", parts[2]);
+				Assert.DoesNotContain("错误", parts[2]);
 				Assert.Contains("設定メニュー", Last(s));
 			}
 		}

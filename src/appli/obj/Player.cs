@@ -279,9 +279,10 @@ namespace appli.obj
 			cardFind_ = new bool[list.Length];
 		}
 
+		// ERR_NUM: no card chosen, so none held
 		public int getCardsNum(int id)
 		{
-			return cardNum_[id];
+			return id == AppData.ERR_NUM ? 0 : cardNum_[id];
 		}
 
 		public int getAllCardsNum()
