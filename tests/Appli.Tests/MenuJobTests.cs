@@ -22,6 +22,9 @@ namespace Appli.Tests
 
 		private const string Close = "key soft2\nwait 10\n";
 
+		// Drags onto a grass tile and starts its second work (改良, 小整地), which costs 100.
+		private const string Work = "drag 240 400 100 300\nwait 10\nkey select\nwait 20\nkey down\nwait 5\nkey select\nwait 20\nkey down\nwait 5\nkey select\nwait 20\n";
+
 		private static string[] Screens(string output)
 		{
 			return output.Split("form: ");
@@ -33,16 +36,20 @@ namespace Appli.Tests
 			using (GameRun game = new GameRun())
 			{
 				// The menu keeps its main focus (info, 3) after a window closes; tackle is at 2.
-				string[] s = Screens(game.Run(NewGame
+				string[] s = Screens(game.Run(NewGame + Work
 					+ Menu(3, 1) + "key right\nwait 5\nscreen\n" + Close
 					+ Menu(0, 0) + "screen\n" + Close
 					+ "key soft2\nwait 5\nkey up\nkey select\nwait 5\nkey select\nwait 10\nscreen\n"));
 				Assert.Equal(5, s.Length);
 				// talk: the player's name is put into the welcome
 				Assert.Contains("ようこそ轻松自然公园さん。", s[1]);
-				// money table: right turns to page 2 of 3 (last month)
+				// money table: right turns to page 2 of 3 (this week); the work's 100 is out on its row and in the total
 				Assert.Contains("収支集計 2/3", s[2]);
-				Assert.Contains("先月", s[2]);
+				Assert.Contains("今週", s[2]);
+				Assert.Contains("label 40,168 仕事", s[2]);
+				Assert.Contains("label 380,168 100金", s[2]);
+				Assert.Contains("label 40,360 合計", s[2]);
+				Assert.Contains("label 380,360 100金", s[2]);
 				// fan table by category and sex
 				Assert.Contains("ファンゾーン", s[3]);
 				Assert.Contains("男性", s[3]);
