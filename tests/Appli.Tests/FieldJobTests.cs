@@ -105,8 +105,9 @@ namespace Appli.Tests
 				// 变更料理, its add row, pick 定食, もどる twice
 				string s = game.Run(NewGame + OfficeService + Cursor(7) +
 					"key select\nwait 20\ntap 100 126\nwait 20\ntap 120 212\nwait 20\ntap 80 212\nwait 20\nscreen\ntap 420 615\nwait 10\ntap 420 615\nwait 10\n" +
-					// the office guests come and pay; after the shop they stay a while, then go to the hotel
-					"wait 400\n" + CardShop + "screen\nwait 150\nkey select\nwait 20\nscreen\n");
+					// the office guests come and pay; after the shop they stay a while, then go to the hotel;
+					// menu, 収支集計 (its year page): a week's present on the hotel would open the appraisal on select
+					"wait 400\n" + CardShop + "screen\nwait 150\nkey soft2\nwait 5\nkey down\nkey down\nkey down\nkey select\nwait 5\nkey down\nkey select\nwait 10\nscreen\n");
 				string[] parts = s.Split("form: GameForm");
 				Assert.Equal(4, parts.Length);
 				// the dish is set: its price is the hotel's, and one slot of two is left
@@ -114,9 +115,9 @@ namespace Appli.Tests
 				Assert.Contains("1种可追加", parts[1]);
 				Assert.Contains("314,454 100金", parts[1]);
 				long before = Money(parts[2]);
-				// the hotel's guests of the year and the money they paid
-				Assert.Contains("民宿", parts[3]);
-				Assert.Matches(@"label \d+,486 [1-9]\d*人", parts[3]);
+				// the money the hotel's guests paid this year, in on the 宿泊 row
+				Assert.Contains("label 40,264 宿泊", parts[3]);
+				Assert.Matches(@"label \d+,264 [1-9][\d,]*金", parts[3]);
 				Assert.True(Money(parts[3]) >= before + 100);
 			}
 		}
