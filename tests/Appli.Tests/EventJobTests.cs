@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using Xunit;
+using static Appli.Tests.GameRun;
 using appli.resource;
 using appli.script;
 
@@ -18,12 +19,6 @@ namespace Appli.Tests
 		private static string Keys(string key, int n)
 		{
 			return string.Concat(Enumerable.Repeat("key " + key + "\n", n));
-		}
-
-		// Opens the menu (soft key 2), moves the main focus down by main, opens it, then its sub entry sub.
-		private static string Menu(int main, int sub)
-		{
-			return "key soft2\nwait 5\n" + Keys("down", main) + "key select\nwait 5\n" + Keys("down", sub) + "key select\nwait 10\n";
 		}
 
 		// Runs the focused debug row and closes the dialog it shows.

@@ -107,7 +107,7 @@ namespace Appli.Tests
 					"key select\nwait 20\ntap 100 126\nwait 20\ntap 120 212\nwait 20\ntap 80 212\nwait 20\nscreen\ntap 420 615\nwait 10\ntap 420 615\nwait 10\n" +
 					// the office guests come and pay; after the shop they stay a while, then go to the hotel;
 					// menu, 収支集計 (its year page): a week's present on the hotel would open the appraisal on select
-					"wait 400\n" + CardShop + "screen\nwait 150\nkey soft2\nwait 5\nkey down\nkey down\nkey down\nkey select\nwait 5\nkey down\nkey select\nwait 10\nscreen\n");
+					"wait 400\n" + CardShop + "screen\nwait 150\n" + GameRun.Menu(3, 1) + "screen\n");
 				string[] parts = s.Split("form: GameForm");
 				Assert.Equal(4, parts.Length);
 				// the dish is set: its price is the hotel's, and one slot of two is left
@@ -136,7 +136,7 @@ namespace Appli.Tests
 				string debug = "key 0\nwait 10\nkey down\nkey down\nkey down\nhold select\nwait 62\nrelease select\nwait 3\n"
 					+ "key down\nkey down\nkey down\nkey down\nkey down\nkey down\nkey down\nkey select\nwait 5\nkey soft2\nwait 5\nkey soft2\nwait 10\n";
 				// menu, research 開拓: right held up to its cost, decide
-				string research = "key soft2\nwait 5\nkey down\nkey select\nwait 5\nkey down\nkey select\nwait 10\nkey select\nwait 3\n"
+				string research = GameRun.Menu(1, 1) + "key select\nwait 3\n"
 					+ "hold right\nwait 115\nrelease right\nkey down\nwait 3\nkey select\nwait 5\nscreen\nkey select\nwait 10\nkey soft2\nwait 10\n";
 				// the research ends in its week: its message, then the tour's place is chosen (grass below the office)
 				string tour = "wait 230\nscreen\nkey select\nwait 10\nhold down\nwait 8\nrelease down\nwait 3\nkey select\nwait 10\nscreen\n"

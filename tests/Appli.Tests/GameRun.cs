@@ -41,6 +41,13 @@ namespace Appli.Tests
 			}
 		}
 
+		/// <summary>Steps that open the menu (soft key 2), move the main focus down by main, open it, then its sub entry sub.</summary>
+		public static string Menu(int main, int sub)
+		{
+			return "key soft2\nwait 5\n" + string.Concat(System.Linq.Enumerable.Repeat("key down\n", main)) + "key select\nwait 5\n"
+				+ string.Concat(System.Linq.Enumerable.Repeat("key down\n", sub)) + "key select\nwait 10\n";
+		}
+
 		/// <summary>The bytes of one record of the persistent record store RS_SYSTEM.</summary>
 		public byte[] Record(int rec)
 		{

@@ -1,5 +1,6 @@
 using System.Text;
 using Xunit;
+using static Appli.Tests.GameRun;
 
 namespace Appli.Tests
 {
@@ -9,16 +10,6 @@ namespace Appli.Tests
 		// Boots, starts a new game in the empty slot and reads the welcome talk to its end.
 		private const string NewGame = "wait 200\ntap 200 340\nwait 20\ntap 230 330\nwait 5\ntext Taro\nwait 40\nscreen\n"
 			+ "tap 240 500\nwait 10\ntap 240 500\nwait 30\n";
-
-		// Opens the menu (soft key 2), moves the main focus down by main, opens it, then its sub entry sub.
-		private static string Menu(int main, int sub)
-		{
-			StringBuilder s = new StringBuilder("key soft2\nwait 5\n");
-			for (int i = 0; i < main; i++) s.Append("key down\n");
-			s.Append("key select\nwait 5\n");
-			for (int i = 0; i < sub; i++) s.Append("key down\n");
-			return s.Append("key select\nwait 10\n").ToString();
-		}
 
 		private const string Close = "key soft2\nwait 10\n";
 
