@@ -254,6 +254,7 @@ namespace appli.resource
 					d2.setText(
 						STRTBL[STR_ERROR_RETRY]);
 				if (d2.show() == Dialog.BUTTON_NO) {
+					return true;
 
                 
 				}
