@@ -76,7 +76,7 @@ namespace appli.resource
                     {
                         // The sort key sits 14 pixels below the chip position, near its base.
                         int posy = mapData[j][k].pos.y + 14;
-                        int itemno = j * mapData.Length + k;
+                        int itemno = j * mapData[0].Length + k;
                         insertGameObject(1, itemno, mapData[j][k].pos.x, MapChip2.CHIP_SIZE_W, posy, imgH, false);
                     }
                 }
@@ -148,8 +148,8 @@ namespace appli.resource
                         human_.draw(g);
                         break;
                     case 1:
-                        int itemnoY = info[GOBJP_ID] / mapData.Length;
-                        int itemnoX = info[GOBJP_ID] - itemnoY * mapData.Length;
+                        int itemnoY = info[GOBJP_ID] / mapData[0].Length;
+                        int itemnoX = info[GOBJP_ID] - itemnoY * mapData[0].Length;
                         mapData[itemnoY][itemnoX].draw(g, AppData.ANGLE_TOP);
                         break;
                     case 2:
