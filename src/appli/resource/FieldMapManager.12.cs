@@ -261,13 +261,17 @@ namespace appli.resource {
 							ap_.player.subMoney(ap_.tourList[tourSelectList_[tourSelectFocus_]].openPrice * tourOpenTime_[tourOpenTimeFocus_]);
 							ap_.player.moneyTableAdd[Player.TABLE_TOUR][Player.TABLE_MONEY_OUT] += ap_.tourList[tourSelectList_[tourSelectFocus_]].openPrice * tourOpenTime_[tourOpenTimeFocus_];
 							// Costs are deducted only when the first slot holds a real resource.
-							// Inside this loop, slots are not checked for negative ids the way the
+							// Inside this loop, slots with negative ids are skipped the same way the
 							// affordability check does.
 							if(0 <= ap_.tourList[tourSelectList_[tourSelectFocus_]].openScript[0][0])
 							{
 								for (int j = 0; j < ap_.tourList[tourSelectList_[tourSelectFocus_]].openScript.Length; j++)
 								{
 									int[] scri = ap_.tourList[tourSelectList_[tourSelectFocus_]].openScript[j];
+									if (scri[0] < 0)
+									{
+										continue;
+									}
 									if (PanelData.harvestTypeList[scri[0]] == PanelData.HARVEST_TYPE_SIGHTSEEING)
 									{
 										// Sightseeing cost is taken straight from the harvest
