@@ -692,10 +692,10 @@ namespace appli.resource
 			} else {
 
 				// 発火するか
-				if (guest.badEventScript [0] [0] < 0) {
-					// When the bad script is marked unused by a negative first command, 96 of 101
+				if (0 <= guest.badEventScript [0] [0]) {
+					// When the bad script is defined by a non-negative first command, 96 of 101
 					// rolls (0 to 95) try the good event, each at 51 in 100 (0 to 50); the other 5
-					// rolls run the bad script even though it is marked unused.
+					// rolls run the bad script.
 					int rn = this.gc_.getRandInt (101);
 					if (rn <= 95) {
 						if (this.gc_.getRandInt (100) <= 50) {
