@@ -737,8 +737,8 @@ public partial class FieldMapManager
             get
             {
                 // The fishing-history menu is checked first and overrides every map dialog. The
-                // setter has no matching branch, so a write made in this state goes to the next
-                // condition that matches.
+                // setter checks it first as well, so a write made in this state lands in the
+                // same field.
                 if (ap_.menuState == AppData.MENU_INFO_FISHING_HISTORY)
                     return ap_.fishHistoryFocus_;
                 if (workSelectExeNum_ == WORK_SELECT_WINDOW && workProExeNum_ == WORK_SELECT)
@@ -800,7 +800,9 @@ public partial class FieldMapManager
             // same field. Combinations that match no branch drop the value silently.
             set
             {
-                if (workSelectExeNum_ == WORK_SELECT_WINDOW && workProExeNum_ == WORK_SELECT)
+                if (ap_.menuState == AppData.MENU_INFO_FISHING_HISTORY)
+                    ap_.fishHistoryFocus_ = value;
+                else if (workSelectExeNum_ == WORK_SELECT_WINDOW && workProExeNum_ == WORK_SELECT)
                     workProFocus_ = value;
                 else if (tourChangeExeNum_ == TOUR_CHANGE_SELECT_PANEL_2 || tourChangeExeNum_ == TOUR_CHANGE_MONTH)
                     tourFocus_ = value;
