@@ -37,9 +37,9 @@ namespace mySystem.graph
 		/// </summary>
 		public static int lerp( int v1, int v2, int length, int frame)
 		{
-			// Clamped so the last frame never reaches the full sum; values are scaled by 1e8 to
+			// Clamped so frames past the last one stay at the full sum; values are scaled by 1e8 to
 			// keep integer rounding small.
-			if( frame >= length) frame = length - 1;
+			if( frame > length) frame = length;
 			long iv1 = v1 * (long)(100 * 1000 * 1000);
 			long iv2 = v2 * (long)(100 * 1000 * 1000);
 			long v = iv2 - iv1;
