@@ -16,7 +16,8 @@ namespace mySystem.io
 		
 		public override int read(byte[] b, int off, int len)
 		{
-			return reader_.Read(b, off, len);
+			int n = reader_.Read(b, off, len);
+			return (n == 0 && len > 0) ? -1 : n;
 
 		}
 		
