@@ -447,7 +447,7 @@ namespace mySystem.ui
 						{
 							int start = strs[i].IndexOf(")") + 2;
 							int end = strs[i].LastIndexOf(System.IO.Path.DirectorySeparatorChar);
-							strs[i] = "  " + strs[i].Remove(start, end - start + 1);
+							strs[i] = "  " + (start <= end ? strs[i].Remove(start, end - start + 1) : strs[i]);
 						}
 
 						appData.sysSave_.strs[appli.resource.AppData.SYSSAVES_ERROR] += strs[i] + "\n";
@@ -1632,7 +1632,7 @@ namespace mySystem.ui
 			}
 			while (true)
 			{
-				res = getRand(rangeMax + 1);
+				res = rangeMin + getRandInt(rangeMax - rangeMin + 1);
 				if (rangeMin <= res && res <= rangeMax)
 					break;
 			}
@@ -1956,14 +1956,16 @@ namespace mySystem.ui
 												  string oldStr,
 												  string newStr)
 		{
+			int pos = 0;
 			while (true)
 			{
-				int i = value.IndexOf(oldStr);
+				int i = value.IndexOf(oldStr, pos);
 				if (i == -1)
 					break;
 				value = value.Substring(0, i) +
 						newStr +
 						value.Substring(i + oldStr.Length);
+				pos = i + newStr.Length;
 			}
 			return value;
 		} // replace
@@ -2215,7 +2217,7 @@ namespace mySystem.ui
 			}
 			int n = no + no2;
 
-			if (0 < range1 && 0 < range2)
+			if ((0 < range1 && 0 < range2) || (range1 < 0 && range2 < 0))
 			{
 				if (no < no2)
 				{
