@@ -212,7 +212,7 @@ namespace mySystem.util
 				return text;
 			}
 			// With tabCheck, each tab-separated piece is translated on its own; without it, tabs
-			// are turned into a literal \t so the whole line can match a table entry.
+			// are turned into a literal ¥t so the whole line can match a table entry.
 			if (text.Contains("\t"))
 			{
 				if (tabCheck)
@@ -229,8 +229,8 @@ namespace mySystem.util
 					}
 					return text;
 				}
-				string text2 = _translateText(StringUtil.replace(text, "\t", "\\t"));
-				return StringUtil.replace(text2, "\\t", "\t");
+				string text2 = _translateText(StringUtil.replace(text, "\t", "¥t"));
+				return StringUtil.replace(text2, "¥t", "\t");
 			}
 			// Tried first as is, then again with newlines replaced by <br>; if neither attempt
 			// changes it, the original text comes back.
