@@ -25,19 +25,21 @@ namespace mySystem.util
 		}
 		
 		/// <summary>
-		/// Replaces every occurrence by rescanning from the start; if newStr contains oldStr this
-		/// never ends, and an empty oldStr loops forever.
+		/// Replaces every occurrence, searching on after each inserted newStr; an empty oldStr
+		/// loops forever.
 		/// </summary>
 		public static string replace(string value, string oldStr, string newStr)
 		{
+			int pos = 0;
 			while (true)
 			{
-				int num = value.IndexOf(oldStr, StringComparison.Ordinal);
+				int num = value.IndexOf(oldStr, pos, StringComparison.Ordinal);
 				if (num == -1)
 				{
 					break;
 				}
 				value = value.Substring(0, num) + newStr + value.Substring(num + oldStr.Length);
+				pos = num + newStr.Length;
 			}
 			return value;
 		}
