@@ -162,7 +162,7 @@ public partial class AppData {
 			// index before OR-ing, because + binds tighter than |, which keeps its ids apart from
 			// the main-menu ids.
 			GameView.addTouch(g, 8, tx, ty + i * 32,
-							MENU_W, 32, 131072 | i);
+							MENU_W, 32, TOUCH_TYPE_GUM_INDEX | i);
 		}
 		gc_.setColor(g, Graphics.WHITE);
 		for (int i = 0; i < T_Menu.Length; i++) {
@@ -210,7 +210,7 @@ public partial class AppData {
 				gc_.drawImage(g, ap_.getCommonImg(COMMON_IMG_NEW_ICON), tx + 47, ty + 21 + i * 32);
 			}
 			GameView.addTouch(g, 9, tx, ty + i * 32,
-							SUB_MENU_W, 32, 131072 | i + 1000);
+							SUB_MENU_W, 32, TOUCH_TYPE_GUM_INDEX | i + 1000);
 		}
 		gc_.setColor(g, Graphics.WHITE);
 		for (int i = 0; i < T_Menu.Length; i++) {

@@ -70,7 +70,7 @@ namespace appli.resource
 						str_pos_y - clickAreaOffsetY,
 						(120) + (str_click_x),
 						24,
-						0x20000 | idx
+						TOUCH_TYPE_GUM_INDEX | idx
 					);
 					g.setColor(30, 30, 30);
 					g.drawString(CONFIG_NAMES[idx], str_pos_x, str_pos_y);
@@ -93,7 +93,7 @@ namespace appli.resource
 							str_pos_y - clickAreaOffsetY,
 							str_pos_x2 + 20 - str_click_x,
 							24,
-							0x20000 | idx,
+							TOUCH_TYPE_GUM_INDEX | idx,
 							TouchOption.create().extendValues(
 								0x10000 | GameView.KEYID_LEFT)
 						);
@@ -105,7 +105,7 @@ namespace appli.resource
 							str_pos_y - clickAreaOffsetY,
 							240,
 							24,
-							0x20000 | idx,
+							TOUCH_TYPE_GUM_INDEX | idx,
 							TouchOption.create().extendValues(
 								0x10000 | GameView.KEYID_RIGHT)
 						);
@@ -126,7 +126,7 @@ namespace appli.resource
 								6,
 								0)
 								.flag(TouchOption.FLAG_MAX_PRIORITY)
-								.extendValues(0x20000 | idx)
+								.extendValues(TOUCH_TYPE_GUM_INDEX | idx)
 						);
 					}else{
 						int choiceCount = CONFIG_VALUE_NAMES[idx].Length;
@@ -168,17 +168,17 @@ namespace appli.resource
 								appli.surface.GameView.addTouch(
 									g, 6, str_click_x, str_pos_y - clickAreaOffsetY, area[1] + 2 - str_click_x, 24,
 									tv(CONFIG_VALUES[idx], touchValue),
-									TouchOption.create().extendValues(0x20000 | idx));
+									TouchOption.create().extendValues(TOUCH_TYPE_GUM_INDEX | idx));
 							}else if(choice == choiceCount - 1){
 								appli.surface.GameView.addTouch(
 									g, 6, area[0] - 2, str_pos_y - clickAreaOffsetY, 240, 24,
 									tv(CONFIG_VALUES[idx], touchValue),
-									TouchOption.create().extendValues(0x20000 | idx));
+									TouchOption.create().extendValues(TOUCH_TYPE_GUM_INDEX | idx));
 							}else{
 								appli.surface.GameView.addTouch(
 									g, 6, area[0] - 2, str_pos_y - clickAreaOffsetY, area[1] - area[0] + 4, 24,
 									tv(CONFIG_VALUES[idx], touchValue),
-									TouchOption.create().extendValues(0x20000 | idx));
+									TouchOption.create().extendValues(TOUCH_TYPE_GUM_INDEX | idx));
 							}
 						}
 						// 左右の矢印

@@ -520,8 +520,8 @@ namespace appli.resource
                                 gc_.drawString(", +30".LF(), g, MapChip2.getFishingAreaNameArray()[(int) ap_.player.fishHistory[index].fishState[Fish.STATE_LIVING_AREA]], 0x70 + num9, 0x3e + (row * 0x20));
                                 gc_.drawAnchorString(g, YEN(ap_.player.fishHistory[index].fishState[Fish.STATE_PRICE]), 0x71 + num9, 0x4c + (row * 0x20), 0x58, 0, MyCanvas.ANCHOR_RIGHT);
                                 // The touch id packs the history index into the low bits under the
-                                // 0x20000 flag.
-                                GameView.addTouch(g, 11, (0x11 + num9) + MyCanvas.drawOffsetPos_x, 0x31 + (row * 0x20) + MyCanvas.drawOffsetPos_y, 0xbc, 0x20, 0x20000 | index);
+                                // TOUCH_TYPE_GUM_INDEX flag.
+                                GameView.addTouch(g, 11, (0x11 + num9) + MyCanvas.drawOffsetPos_x, 0x31 + (row * 0x20) + MyCanvas.drawOffsetPos_y, 0xbc, 0x20, TOUCH_TYPE_GUM_INDEX | index);
                                 row++;
                             }
                         }
@@ -588,7 +588,7 @@ namespace appli.resource
                                     gc_.drawAnchorString(g, this.fishPictureBook_[k][Player.FISHING_MAX_SIZE] + STRTBL[STR_CM], 0x91, 0x3d + (num12 * 0x10) + 1, 0x3b, 0, MyCanvas.ANCHOR_RIGHT);
                                     // Unlike the history view, the touch id here carries the
                                     // on-screen row (0..5) rather than the entry index.
-                                    GameView.addTouch(g, 10, 0x11 + MyCanvas.drawOffsetPos_x, 0x31 + (num12 * 0x10) + MyCanvas.drawOffsetPos_y, 0xbc, 0x10, 0x20000 | num12);
+                                    GameView.addTouch(g, 10, 0x11 + MyCanvas.drawOffsetPos_x, 0x31 + (num12 * 0x10) + MyCanvas.drawOffsetPos_y, 0xbc, 0x10, TOUCH_TYPE_GUM_INDEX | num12);
                                     num12++;
                                 }
                             }
@@ -798,7 +798,7 @@ namespace appli.resource
             // page size. Otherwise it is drawn directly, and value is only used in that path.
             if (touch)
             {
-                GameView.addTouch(g, 12, x, y, w, h, 0x40000, TouchOption.create(new int[] { maximum, largeChange, 0x20000 }));
+                GameView.addTouch(g, 12, x, y, w, h, TOUCH_TYPE_SCROLL_VALUE, TouchOption.create(new int[] { maximum, largeChange, TOUCH_TYPE_GUM_INDEX }));
             }
             else
             {
