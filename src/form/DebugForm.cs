@@ -698,10 +698,10 @@ namespace form
             switch (type)
             {
                 case (0x00020000):
-                    this.select_ = (int)value;
+                    this.select_ = value;
                     break;
                 case (0x00040000):
-                    this.scrollValue_ = (int)value;
+                    this.scrollValue_ = value;
                     break;
                 default:
                     base.setTouchValue(type, value);

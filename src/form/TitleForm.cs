@@ -710,7 +710,7 @@ namespace form
 					g.setOrigin(winRect[0] - 21, winRect[1] - 45);
 					if (active())
 					{
-					appli.surface.GameView.addTouch(g, 1, (int)(34 - frame_ % 20 / 5), 54, null, 3, appli.surface.GameView.KEYID_LEFT, mySystem.surface.TouchOption.create().margin(120,120,120,20));
+					appli.surface.GameView.addTouch(g, 1, 34 - frame_ % 20 / 5, 54, null, 3, appli.surface.GameView.KEYID_LEFT, mySystem.surface.TouchOption.create().margin(120,120,120,20));
 					appli.surface.GameView.addTouch(g, 1, (int)(203 + frame_ % 20 / 5), 54, null, 1, appli.surface.GameView.KEYID_RIGHT, mySystem.surface.TouchOption.create().margin(120,120,120,20));
 					}
 

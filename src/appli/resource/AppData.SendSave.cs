@@ -867,11 +867,11 @@ namespace appli.resource
                     select_ = value;
                     break;
                 case TOUCH_TYPE_SCROLL_VALUE:
-                    scrollValue_ = (int)value;
+                    scrollValue_ = value;
                     break;
                 case TOUCH_TYPE_FAKE_INDEX:
                     // The value is a key bit number; e.g. 3 clicks the key with mask 8.
-                    gc_.keyClick(1 << (int)value);
+                    gc_.keyClick(1 << value);
                     break;
                 case TOUCH_TYPE_GAME_SPEED:
                     systemSettingInfo_[SYSTEM_GAME_SPEED] = value;

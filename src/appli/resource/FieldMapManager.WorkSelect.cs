@@ -486,11 +486,11 @@ namespace appli.resource
 	    
 	    float baseScale = 1.1f;
 	    
-	    float scale = baseScale + ((float)animFrame * 0.02f);
+	    float scale = baseScale + (animFrame * 0.02f);
 	    int colour = mySystem.graph.Graph.easing(255, 20, 20, animFrame, 0);
 	    
-	    int w = (int)((float)64 * scale);
-	    int h = (int)((float)31 * scale);
+	    int w = (int)(64 * scale);
+	    int h = (int)(31 * scale);
 	    
 	    g.setRenderMode(Graphics.OP_ADD, colour);
 	    

@@ -552,25 +552,25 @@ namespace appli.surface
 				{
 					// A key goes down on the touch begin. On a first touch it goes down only if it
 					// is not already held, so repeated events do not send it twice.
-					if (type == TouchEvent.TYPE_BEGIN || (type == TouchEvent.TYPE_FIRSTTOUCH && !canvas_.getKeyA((int)comp.value) && checkFirstTouch(id)))
+					if (type == TouchEvent.TYPE_BEGIN || (type == TouchEvent.TYPE_FIRSTTOUCH && !canvas_.getKeyA(comp.value) && checkFirstTouch(id)))
 					{
-						canvas_.keyDown((int)comp.value);
+						canvas_.keyDown(comp.value);
 					}
 					if (type == TouchEvent.TYPE_FINISH || type == TouchEvent.TYPE_CANCEL)
 					{
-						canvas_.keyUp((int)comp.value);
+						canvas_.keyUp(comp.value);
 					}
 					break;
 				}
 				case ID_DIALOG:
 				{
-					if (type == TouchEvent.TYPE_BEGIN || (type == TouchEvent.TYPE_FIRSTTOUCH && !canvas_.getKeyA((int)comp.value) && checkFirstTouch(id)))
+					if (type == TouchEvent.TYPE_BEGIN || (type == TouchEvent.TYPE_FIRSTTOUCH && !canvas_.getKeyA(comp.value) && checkFirstTouch(id)))
 					{
-						canvas_.keyDown((int)comp.value);
+						canvas_.keyDown(comp.value);
 					}
 					if (type == TouchEvent.TYPE_FINISH || type == TouchEvent.TYPE_CANCEL)
 					{
-						canvas_.keyUp((int)comp.value);
+						canvas_.keyUp(comp.value);
 					}
 					break;
 				}
@@ -587,7 +587,7 @@ namespace appli.surface
 				{
 					if (type == TouchEvent.TYPE_FIRSTTOUCH_FINISH)
 					{
-						canvas_.keyClick((int)comp.value);
+						canvas_.keyClick(comp.value);
 					}
 
 					// 5秒ホールドでproページ起動
@@ -613,7 +613,7 @@ namespace appli.surface
 				{
 					if (type == TouchEvent.TYPE_FIRSTTOUCH_FINISH)
 					{
-						canvas_.keyClick((int)comp.value);
+						canvas_.keyClick(comp.value);
 					}
 					break;
 				}
@@ -787,8 +787,8 @@ namespace appli.surface
 					// 選択ボタン
 					if (webFlg)
 					{
-						addTouch(g, x1, y, ID_WEB, (int)mySystem.ui.MyCanvas.KEY_SOFT_1);
-						addTouch(g, x2, y, ID_SOFT2, (int)mySystem.ui.MyCanvas.KEY_SOFT_2, canvas_.getSoftLabelR().Length > 0);
+						addTouch(g, x1, y, ID_WEB, mySystem.ui.MyCanvas.KEY_SOFT_1);
+						addTouch(g, x2, y, ID_SOFT2, mySystem.ui.MyCanvas.KEY_SOFT_2, canvas_.getSoftLabelR().Length > 0);
 
 						if (mySystem.util.Language.japanese())
 						{
@@ -812,12 +812,12 @@ namespace appli.surface
 					// Columns are id, show rule (0 = debug only, 1 = also not PTW) and key value
 					// (-1 = none).
 					int[][] debugLabel = new int[][]{
-					new int[]{ID_MENU, 0, (int)mySystem.ui.MyCanvas.KEY_MENU},
+					new int[]{ID_MENU, 0, mySystem.ui.MyCanvas.KEY_MENU},
 					new int[]{ID_HITTEST, 1, -1},
-					new int[]{ID_DIALOG, 1, (int)mySystem.ui.MyCanvas.KEY_6},
+					new int[]{ID_DIALOG, 1, mySystem.ui.MyCanvas.KEY_6},
 					new int[]{ID_TOGGLE_DEBUG_SHOW, 0, -1},
-					new int[]{ID_DEBUG, 0, (int)mySystem.ui.MyCanvas.KEY_0},
-					new int[]{ID_SKIP, 0, (int)mySystem.ui.MyCanvas.KEY_4}
+					new int[]{ID_DEBUG, 0, mySystem.ui.MyCanvas.KEY_0},
+					new int[]{ID_SKIP, 0, mySystem.ui.MyCanvas.KEY_4}
 					};
 
 					int disposX = 0;

@@ -25,8 +25,8 @@ namespace mySystem.graph
 				+ 2 * y2 * t * (4096 - t) 
 					+ y3 * t * t;
 
-			result[0] = (int)(x / ((int)16 * 1024 * 1024));
-			result[1] = (int)(y / ((int)16 * 1024 * 1024));
+			result[0] = (int)(x / (16 * 1024 * 1024));
+			result[1] = (int)(y / (16 * 1024 * 1024));
 			return result;
 		}
 
