@@ -769,7 +769,7 @@ namespace form
                 this.formMan_.drawAllForms();
                 // Returns the stored row itself, not a copy, and draws once more at full size
                 // before the caller acts.
-                return this.menus_[(int)this.select_];
+                return this.menus_[this.select_];
             }
             if (this.apdat_.isPushSoftLabel(AppData.SOFT_MODORU) ||
                     ((this.type_ == TYPE_MAIN_MENU|| this.type_ == TYPE_SYSTEM_MENU ||
@@ -800,18 +800,14 @@ namespace form
             // register 131072 | k), so masking with -65536 keeps only the kind. 131072 is the
             // selection kind and 262144 the scroll kind.
             type &= -65536;
-            int result;
             switch (type)
             {
                 case 131072:
-                    result = (int)this.select_;
-                    return result;
+                    return this.select_;
                 case 262144:
-                    result = this.scrollValue_;
-                    return result;
+                    return this.scrollValue_;
             }
-            result = base.getTouchValue(type, index);
-            return result;
+            return base.getTouchValue(type, index);
         }
 
         public override void setTouchValue(int type, int value)
@@ -822,7 +818,7 @@ namespace form
             switch (type)
             {
                 case 131072:
-                    this.select_ = (int) value;
+                    this.select_ = value;
                     break;
                 case 262144:
                     this.scrollValue_ = value;

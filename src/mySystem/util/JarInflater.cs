@@ -102,7 +102,6 @@ namespace mySystem.util
             {
                 return null;
             }
-            byte[] bytes = null;
             DataInputStream dis = null;
             try
             {
@@ -121,8 +120,7 @@ namespace mySystem.util
                 }
                 else
                 {
-                    bytes = data;
-                    return new ByteArrayInputStream(bytes);
+                    return new ByteArrayInputStream(data);
                 }
             }
             finally
