@@ -76,7 +76,7 @@ namespace form
 			changeState(STATE_BOOT);
 			error_ = null;
 			regist_ = null;
-			be = null;
+			dialogForm = null;
 			ap_.update_otherAudioIsPlaying(false);
 			return true;
 		}
@@ -210,8 +210,8 @@ namespace form
 
 				} else if(state_ == STATE_ERROR) {
 					// A second pass through ERROR after a dialog exists. Both the in-app dialog
-					// (be) and the system dialog end here, and the form stack is cleared.
-					if(be != null || sysDialog_ != null) {
+					// (dialogForm) and the system dialog end here, and the form stack is cleared.
+					if(dialogForm != null || sysDialog_ != null) {
 						if(sysDialog_ != null) {
 							// -1 means the system dialog has not been answered yet; wait on later
 							// frames without tearing down forms.
@@ -235,8 +235,8 @@ namespace form
 					// The in-app dialog needs the common resources. Before they exist, the error
 					// is shown through the platform Dialog instead.
 					if(apdat_.resCom_ != null) {
-						be = SubForm.makeDialog(error_);
-						return formMan_.push(be);
+						dialogForm = SubForm.makeDialog(error_);
+						return formMan_.push(dialogForm);
 
 					} else {
 						// A Http error code of -1 gets a yes/no dialog whose YES opens the FAQ

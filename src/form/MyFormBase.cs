@@ -35,7 +35,7 @@ namespace form
 		protected GameView view_;
 		protected FormManager formMan_;
 		// the in-app dialog this form is waiting on
-		protected SubForm be;
+		protected SubForm dialogForm;
 
 		// this form's soft labels
 		private string softLabelL_ = string.Empty;
@@ -91,11 +91,11 @@ namespace form
 			return formMan_.push(form);
 		}
 
-		/// <summary>Pushes an in-app dialog (buttons tab-separated) and keeps it in be.</summary>
+		/// <summary>Pushes an in-app dialog (buttons tab-separated) and keeps it in dialogForm.</summary>
 		public bool push(string text, string buttons)
 		{
-			be = SubForm.makeDialog(text, buttons);
-			return formMan_.push(be);
+			dialogForm = SubForm.makeDialog(text, buttons);
+			return formMan_.push(dialogForm);
 		}
 
 		public bool pop()

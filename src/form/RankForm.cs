@@ -192,15 +192,15 @@ namespace form
 
             // The details entry is narrower in Japanese; the highlight and touch area both use
             // this width.
-            int wfW = Lib.jp() ? 106 : 116;
+            int detailsW = Lib.jp() ? 106 : 116;
 
 
-            int select1 = sx + 200 / 2 - wfW / 2;
+            int select1 = sx + 200 / 2 - detailsW / 2;
             int select2 = sy + y - 1;
             if (select_ == 1)
             {
                 g.setColor(MyCanvas.DEFAULT_CURSOR_COLOR);
-                g.fillRect(select1, select2, wfW, 16);
+                g.fillRect(select1, select2, detailsW, 16);
             }
             g.setColor(0x1e, 0x1e, 0x1e);
             g.drawString(LF(", +3"), "最高分详情", sx + 200 / 2, sy + y, Graphics.ANCHOR_CENTER);
@@ -210,7 +210,7 @@ namespace form
             GameView.addTouch(g, 3,
                               select1,
                               select2,
-                              wfW,
+                              detailsW,
                               16,
                               TOUCH_TYPE_SELECT | 1, TouchOption.create(TouchOption.FLAG_TOUCH_F_RECT).margin(30, 30, 5, 10));
         }

@@ -329,13 +329,13 @@ public class SpForm:MyFormBase{
             if (sysDialog_.getResult() == -1) {
                 return true;
             }
-            be = new SubForm(SubForm.TYPE_DIALOG);
-            be.result_ = sysDialog_.getResult() == Dialog.BUTTON_YES ? 0 : 1;
+            dialogForm = new SubForm(SubForm.TYPE_DIALOG);
+            dialogForm.result_ = sysDialog_.getResult() == Dialog.BUTTON_YES ? 0 : 1;
             sysDialog_ = null;
         }
-        if (be != null) {
+        if (dialogForm != null) {
             if (state_ == STATE_MAIN) {
-                if (be.result_ == 0) {
+                if (dialogForm.result_ == 0) {
                     string[] com = (string[])commands_[select_];
                     int index = int.Parse(com[0]);
                     send_ = select_;
@@ -352,7 +352,7 @@ public class SpForm:MyFormBase{
                 }
             }
             else if (state_ == STATE_SEND || state_ == STATE_RECV) {
-                if (be.result_ == 0) {
+                if (dialogForm.result_ == 0) {
                     th_ = new System.Threading.Thread(run);
                     th_.Start();
                 }
@@ -364,7 +364,7 @@ public class SpForm:MyFormBase{
                     changeState(STATE_MAIN);
                 }
             }
-            be = null;
+            dialogForm = null;
         }
 
         this.frame_ = (this.frame_+1)%int.MaxValue;
@@ -651,9 +651,9 @@ public class SpForm:MyFormBase{
                         int state = int.Parse(com[4]);
                         int year = state/(12*4);
                         int month = (state/4)-(year*12);
-                        int weak = (state%4);
+                        int week = (state%4);
                         g.setColor(Graphics.getColorOfRGB(30, 30, 30));
-                        g.drawString(LF("10,,+2"), MyFormBase.LT("<0>年<1>月<2>周", StringUtil.formatString((year+1).ToString(), 2, ' ')+"\t"+StringUtil.formatString((month+1).ToString(), 2, ' ', false)+"\t"+(weak+1).ToString()), left+24+66-72, y);
+                        g.drawString(LF("10,,+2"), MyFormBase.LT("<0>年<1>月<2>周", StringUtil.formatString((year+1).ToString(), 2, ' ')+"\t"+StringUtil.formatString((month+1).ToString(), 2, ' ', false)+"\t"+(week+1).ToString()), left+24+66-72, y);
                         g.drawString(LF("10,,+2"), MyFormBase.YEN(long.Parse(com[5])), rt[WNDRET_BOX_RIGHT]-10, y, Graphics.ANCHOR_RIGHT);
                     }
                 }
@@ -753,12 +753,12 @@ public class SpForm:MyFormBase{
                 return;
             }
             if (dialogType == Dialog.DIALOG_YESNO) {
-                be = new SubForm(SubForm.TYPE_DIALOG);
+                dialogForm = new SubForm(SubForm.TYPE_DIALOG);
                 if (num == Dialog.BUTTON_YES) {
-                    be.result_ = 0;
+                    dialogForm.result_ = 0;
                 }
                 else {
-                    be.result_ = 1;
+                    dialogForm.result_ = 1;
                 }
             }
         }

@@ -113,9 +113,9 @@ namespace appli.main
                 this.ap_.addLog(e.ToString());
                 // Only failures outside the resource block reach this handler; if they happen
                 // before ap_ is set, addLog runs on a null field.
-                bririlin.unity.form.Dialog dog = new bririlin.unity.form.Dialog(bririlin.unity.form.Dialog.DIALOG_INFO, "错误");
-                dog.setText("出现了错误");
-                dog.show();
+                bririlin.unity.form.Dialog dialog = new bririlin.unity.form.Dialog(bririlin.unity.form.Dialog.DIALOG_INFO, "错误");
+                dialog.setText("出现了错误");
+                dialog.show();
                 if (AppData.DEBUG_PRINT)
                 {
                     mySystem.util.Log.println(e);

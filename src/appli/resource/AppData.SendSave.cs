@@ -519,20 +519,20 @@ namespace appli.resource
                     }
                 }
 
-                int hugo = 10000;
+                int weight = 10000;
                 // The products are formed in int before widening to long, so each factor times its
                 // weight must fit in 32 bits.
                 long[] bonus = new long[]{
                         temp2 * 1000000,
-                        playPointMaxMoney / (hugo / 10),
-                        playPoint[PLAY_POINT_OPEN_PANEL_NUM] * hugo,
-                        playPoint[PLAY_POINT_OPEN_TOUR_NUM] * hugo,
-                        playPoint[PLAY_POINT_OPEN_DISH] * hugo,
-                        playPoint[PLAY_POINT_OPEN_WORK] * hugo,
-                        playPoint[PLAY_POINT_OPEN_FISH_NUM] * hugo,
-                        playPoint[PLAY_POINT_OPEN_HARVEST] * hugo,
-                        playPoint[PLAY_POINT_OPNE_SERVICE] * hugo,
-                        playPoint[PLAY_POINT_OPEN_RESEARCH] * hugo,
+                        playPointMaxMoney / (weight / 10),
+                        playPoint[PLAY_POINT_OPEN_PANEL_NUM] * weight,
+                        playPoint[PLAY_POINT_OPEN_TOUR_NUM] * weight,
+                        playPoint[PLAY_POINT_OPEN_DISH] * weight,
+                        playPoint[PLAY_POINT_OPEN_WORK] * weight,
+                        playPoint[PLAY_POINT_OPEN_FISH_NUM] * weight,
+                        playPoint[PLAY_POINT_OPEN_HARVEST] * weight,
+                        playPoint[PLAY_POINT_OPNE_SERVICE] * weight,
+                        playPoint[PLAY_POINT_OPEN_RESEARCH] * weight,
                         playPoint[PLAY_POINT_FISH_NUM] * 1000,
                         playPoint[PLAY_POINT_MAX_FISH_SIZE] * 2000,
                         playPoint[PLAY_POINT_MAX_GUEST] * 100};

@@ -397,10 +397,10 @@ namespace appli.resource
             List<string> list = new List<string>();
             for (int i = 0; i < workText.Length; i++)
             {
-                string[] mukoText = StringUtil.split(workText[i], "#@");
-                for (int j = 0; j < mukoText.Length; j++)
+                string[] textParts = StringUtil.split(workText[i], "#@");
+                for (int j = 0; j < textParts.Length; j++)
                 {
-                    list.Add(mukoText[j]);
+                    list.Add(textParts[j]);
                 }
             }
 
@@ -963,8 +963,8 @@ namespace appli.resource
         {
             if (researchExeNum_ == RESEARCH_PRO_FIRST && 0 < researchSubEvent_.Count)
             {
-                EventWindow tamae = (EventWindow)researchSubEvent_[0];
-                tamae.draw(g);
+                EventWindow frontWindow = (EventWindow)researchSubEvent_[0];
+                frontWindow.draw(g);
             }
 
             if (researchExeNum_ == RESEARCH_PRO_SELECT || researchExeNum_ == RESEARCH_PRO_RATE_CHAGE)
@@ -1725,11 +1725,11 @@ namespace appli.resource
                 {
                     if (0 < harvestSubEvent_.Count)
                     {
-                        EventWindow tamae = (EventWindow)harvestSubEvent_[0];
-                        int tamaeEnd = tamae.process();
-                        if (tamaeEnd == RETURN_STATE_END)
+                        EventWindow frontWindow = (EventWindow)harvestSubEvent_[0];
+                        int frontState = frontWindow.process();
+                        if (frontState == RETURN_STATE_END)
                         {
-                            harvestSubEvent_.Remove(tamae);
+                            harvestSubEvent_.Remove(frontWindow);
                             if (harvestSubEvent_.Count <= 0)
                             {
                                 returnState = RETURN_STATE_END;
@@ -2158,11 +2158,11 @@ namespace appli.resource
                 {
                     if (0 < researchSubEvent_.Count)
                     {
-                        EventWindow tamae = (EventWindow)researchSubEvent_[0];
-                        int tamaeEnd = tamae.process();
-                        if (tamaeEnd == RETURN_STATE_END)
+                        EventWindow frontWindow = (EventWindow)researchSubEvent_[0];
+                        int frontState = frontWindow.process();
+                        if (frontState == RETURN_STATE_END)
                         {
-                            researchSubEvent_.Remove(tamae);
+                            researchSubEvent_.Remove(frontWindow);
                             if (researchSubEvent_.Count <= 0)
                             {
                                 researchExeNum_ = RESEARCH_PRO_SELECT;
@@ -3012,9 +3012,9 @@ namespace appli.resource
                     int workFocus = ap_.player.getTitleList[titleFocus_];
                     int year = workFocus / 48 + 1;
                     int month = workFocus / 4 - workFocus / 48 * 12 + 1;
-                    int weik = workFocus % 4 + 1;
+                    int week = workFocus % 4 + 1;
 
-                    gc_.drawAnchorString(g, Lib.LT("<0>年 <1>月 <2>周", year + "\t" + month + "\t" + weik), 0, 131, innerW, 0, MyCanvas.ANCHOR_WIDTH_CENTER);
+                    gc_.drawAnchorString(g, Lib.LT("<0>年 <1>月 <2>周", year + "\t" + month + "\t" + week), 0, 131, innerW, 0, MyCanvas.ANCHOR_WIDTH_CENTER);
 
                     gc_.drawImage(g, ap_.getCommonImg(AppData.COMMON_IMG_COMMON), Lib.jp() ? 52 : 37, 88, 92, 132, 13, 11);
                     gc_.drawImage(g, ap_.getCommonImg(AppData.COMMON_IMG_COMMON), Lib.jp() ? 131 : 146, 88, 92, 132, 13, 11);
@@ -3131,8 +3131,8 @@ namespace appli.resource
                 {
                     if (0 < harvestSubEvent_.Count)
                     {
-                        EventWindow tamae = (EventWindow)harvestSubEvent_[0];
-                        tamae.draw(g);
+                        EventWindow frontWindow = (EventWindow)harvestSubEvent_[0];
+                        frontWindow.draw(g);
                     }
                 }
             }
@@ -3695,9 +3695,9 @@ namespace appli.resource
                 AppData.smallLRMoveArrow(g, AppData.ARROW_TYPE_M, AppData.MOVE_LR_ARROW_LR, 20, 6, tmpW - 40, true);
                 AppData.drawBox(g, 7, 41, 205, 103);
 
-                string[] muri = { "竞争能钓起的鱼的大小的排名", "竞争景区人气的排名", "竞争环境的排名" };
+                string[] rankingExplains = { "竞争能钓起的鱼的大小的排名", "竞争景区人气的排名", "竞争环境的排名" };
                 gc_.setColor(g, 0, 66, 255);
-                gc_.drawAnchorString(g, muri[rankingPageFocus_], 0, 36, tmpW, 0, MyCanvas.ANCHOR_WIDTH_CENTER);
+                gc_.drawAnchorString(g, rankingExplains[rankingPageFocus_], 0, 36, tmpW, 0, MyCanvas.ANCHOR_WIDTH_CENTER);
                 gc_.setOffsetPos(innerPos[0] + 30 + 5, innerPos[1]);
                 gc_.drawImage(g, ap_.getCommonImg(AppData.COMMON_IMG_COMMON), 13, 48, 88, 28, 9, 9);
 

@@ -314,8 +314,8 @@ namespace appli.resource
 										this.initSearchFlag();
 										int ccount = 0;
 										for( int z = 0; z < findPanel.Count; ++z ) {
-											var cptip2 = ( MapChip2 )findPanel[ z ];
-											if( cptip2.getEventType() == ap_.hotelList[ j ].script[ k ][ appli.script.HotelList.CHECK_EFFECT_TYPE ] ) {
+											var foundChip = ( MapChip2 )findPanel[ z ];
+											if( foundChip.getEventType() == ap_.hotelList[ j ].script[ k ][ appli.script.HotelList.CHECK_EFFECT_TYPE ] ) {
 												ccount += 1;
 											}
 										}
@@ -603,11 +603,11 @@ namespace appli.resource
 								// 各場所のイベントチップのパネルを探し出す
 								int worker = 0;
 								for( int k = 0; k < chip.Count; ++k ) {
-									var cpip = ( MapChip2 )chip[ k ];
+									var connectedChip = ( MapChip2 )chip[ k ];
 									// 指定ID
 									for( int z = 1; z < scr.Length; z += 2 ) {
-										if( scr[ z ] == cpip.getEventType() ) {
-											if( scr[ z + 1] - 1 <= cpip.getLv() ) {
+										if( scr[ z ] == connectedChip.getEventType() ) {
+											if( scr[ z + 1] - 1 <= connectedChip.getLv() ) {
 												worker += 1;
 											}
 										}

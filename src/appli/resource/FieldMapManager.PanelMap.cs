@@ -30,7 +30,7 @@ namespace appli.resource
             MyCanvas.useCamera();
 
             MapChip2 mapChip = getMapChip();
-            int gsn = g.getScale();
+            int oldScale = g.getScale();
             // scale_ is a percentage applied on top of the view's scale ratio.
             g.scale(scale_ * view_.getScaleRatio() / 100, false);
 
@@ -85,24 +85,24 @@ namespace appli.resource
             for (int j = 0; j < trains_.Count; j++)
             {
                 Vehicle train_ = (Vehicle)trains_[j];
-                int njbu = 14;
+                int sortOffset = 14;
                 if (train_.moveAngle == AppData.ANGLE_DOWN)
                 {
-                    njbu += train_.getObjHeight() / 3;
+                    sortOffset += train_.getObjHeight() / 3;
                 }
                 int imgW = train_.getObjWidth();
                 // A vehicle taller than 15 pixels is inserted twice, with its top part and bottom
                 // part under separate sort keys so other objects can fall between them. Example:
-                // height 30, y 100, moving down gives njbu 14 + 10 = 24. The top key is then 100 +
+                // height 30, y 100, moving down gives sortOffset 14 + 10 = 24. The top key is then 100 +
                 // 15 + 24 = 139 and the bottom key is 100 + 30 - 10 + 24 = 144.
                 if (15 < train_.getObjHeight())
                 {
-                    insertGameObject(2, j, train_.posx / 4096, imgW, train_.posy / 4096 + train_.getObjHeight() / 2 + njbu, AppData.ANGLE_TOP, false);
-                    insertGameObject(2, j, train_.posx / 4096, imgW, train_.posy / 4096 + train_.getObjHeight() - train_.getObjHeight() / 3 + njbu, AppData.ANGLE_DOWN, false);
+                    insertGameObject(2, j, train_.posx / 4096, imgW, train_.posy / 4096 + train_.getObjHeight() / 2 + sortOffset, AppData.ANGLE_TOP, false);
+                    insertGameObject(2, j, train_.posx / 4096, imgW, train_.posy / 4096 + train_.getObjHeight() - train_.getObjHeight() / 3 + sortOffset, AppData.ANGLE_DOWN, false);
                 }
                 else
                 {
-                    insertGameObject(2, j, train_.posx / 4096, imgW, train_.posy / 4096 + train_.getObjHeight() - train_.getObjHeight() / 2 + njbu, -1, false);
+                    insertGameObject(2, j, train_.posx / 4096, imgW, train_.posy / 4096 + train_.getObjHeight() - train_.getObjHeight() / 2 + sortOffset, -1, false);
                 }
             }
 
@@ -165,16 +165,16 @@ namespace appli.resource
 
             for (int j = 0; j < workers_.Count; j++)
             {
-                ObjectBase dVector = (ObjectBase)workers_[j];
-                dVector.drawWoker(g);
+                ObjectBase worker = (ObjectBase)workers_[j];
+                worker.drawWoker(g);
             }
 
             // The day tint is drawn at view scale only, after ground and units but before harvest
             // icons, balloons, connection lines and move icons, so those stay untinted.
-            int gsg = g.getScale();
+            int mapScale = g.getScale();
             g.scale(view_.getScaleRatio());
             fillTimeZoneColor(g);
-            g.scale(gsg);
+            g.scale(mapScale);
 
             // Harvest icons go in a second pass over the same sorted list so they sit above the
             // tint and above every unit.
@@ -227,21 +227,21 @@ namespace appli.resource
 
             for (int j = 0; j < moveIcon.Count; j++)
             {
-                ObjectBase dVector = (ObjectBase)moveIcon[j];
-                dVector.drawIcon(g);
+                ObjectBase icon = (ObjectBase)moveIcon[j];
+                icon.drawIcon(g);
             }
 
             // The camera, scale and draw area are reset before the bottom window, so it is drawn
             // unscaled and clipped to the map view. Only the first queued balloon is shown.
             MyCanvas.unuseCamera();
             MyCanvas.setDefDrawArea(g);
-            g.scale(gsn);
+            g.scale(oldScale);
             MyCanvas.setDrawArea(g, MAP_VIEW_AREA_X, MAP_VIEW_AREA_Y, MAP_VIEW_AREA_W, MAP_VIEW_AREA_H);
 
             if (0 < moveBalloon_.Count)
             {
-                ObjectBase dVector = (ObjectBase)moveBalloon_[0];
-                dVector.drawBottomWindow(g, MAP_VIEW_AREA_Y + MAP_VIEW_AREA_H);
+                ObjectBase balloon = (ObjectBase)moveBalloon_[0];
+                balloon.drawBottomWindow(g, MAP_VIEW_AREA_Y + MAP_VIEW_AREA_H);
             }
 
             MyCanvas.setDefDrawArea(g);
@@ -371,8 +371,8 @@ namespace appli.resource
                 allTourInfo = new List<object>();
                 for (int i = 0; i < tourList.Count; i++)
                 {
-                    int[] toutInfo = (int[])tourList[i];
-                    allTourInfo.Add(toutInfo);
+                    int[] tourInfo = (int[])tourList[i];
+                    allTourInfo.Add(tourInfo);
                 }
 
                 for (int i = 0; i < mapData.Length; i++)
@@ -408,13 +408,13 @@ namespace appli.resource
                     summaryOfTourGuest = 0;
                     for (int i = 0; i < allTourInfo.Count; i++)
                     {
-                        int[] infoSu = (int[])allTourInfo[i];
+                        int[] tourInfo = (int[])allTourInfo[i];
                         // Tour entries count only when they carry a tour ID. Office entries always
                         // have ERR_NUM as their ID, so they are recognised by their panel ID
                         // instead.
-                        if (infoSu[TOUR_INFO_ID] != AppData.ERR_NUM || infoSu[TOUR_PANEL_ID] == MapChip2.DEF_TYPE_INFO_OFFICE)
+                        if (tourInfo[TOUR_INFO_ID] != AppData.ERR_NUM || tourInfo[TOUR_PANEL_ID] == MapChip2.DEF_TYPE_INFO_OFFICE)
                         {
-                            MapChip2 targetMapChip2 = getMapChip(infoSu[TOUR_INFO_POS_X], infoSu[TOUR_INFO_POS_Y]);
+                            MapChip2 targetMapChip2 = getMapChip(tourInfo[TOUR_INFO_POS_X], tourInfo[TOUR_INFO_POS_Y]);
                             // Each counted entry adds its popularity plus 1, so an entry with
                             // popularity 0 still counts toward the divisor used at 470.
                             summaryOfTourGuest += targetMapChip2.defPramaPopular + 1;
@@ -433,22 +433,22 @@ namespace appli.resource
                             int ThereInfoMinus = 0;
                             for (int i = 0; i < allTourInfo.Count; i++)
                             {
-                                int[] infoSu = (int[])allTourInfo[i];
+                                int[] tourInfo = (int[])allTourInfo[i];
                                 // Office entries are skipped here because their guest bonuses are
                                 // read below by scanning the office chips again.
-                                if (infoSu[TOUR_INFO_ID] != AppData.ERR_NUM)
+                                if (tourInfo[TOUR_INFO_ID] != AppData.ERR_NUM)
                                 {
-                                    for (int j = 0; j < ap_.tourList[infoSu[TOUR_INFO_ID]].cameGuest.Length; j++)
+                                    for (int j = 0; j < ap_.tourList[tourInfo[TOUR_INFO_ID]].cameGuest.Length; j++)
                                     {
-                                        if (ap_.tourList[infoSu[TOUR_INFO_ID]].cameGuest[j][0] == carType)
+                                        if (ap_.tourList[tourInfo[TOUR_INFO_ID]].cameGuest[j][0] == carType)
                                         {
-                                            if (ap_.tourList[infoSu[TOUR_INFO_ID]].cameGuest[j][1] == 0)
+                                            if (ap_.tourList[tourInfo[TOUR_INFO_ID]].cameGuest[j][1] == 0)
                                             {
-                                                ThereInfoPlus += ap_.tourList[infoSu[TOUR_INFO_ID]].cameGuest[j][2];
+                                                ThereInfoPlus += ap_.tourList[tourInfo[TOUR_INFO_ID]].cameGuest[j][2];
                                             }
-                                            if (ap_.tourList[infoSu[TOUR_INFO_ID]].cameGuest[j][1] == 1)
+                                            if (ap_.tourList[tourInfo[TOUR_INFO_ID]].cameGuest[j][1] == 1)
                                             {
-                                                ThereInfoMinus += ap_.tourList[infoSu[TOUR_INFO_ID]].cameGuest[j][2];
+                                                ThereInfoMinus += ap_.tourList[tourInfo[TOUR_INFO_ID]].cameGuest[j][2];
                                             }
                                         }
                                     }
@@ -637,8 +637,8 @@ namespace appli.resource
             MyConnection.writeIntToSp(output, tourList.Count);
             for (int i = 0; i < tourList.Count; i++)
             {
-                int[] touf = (int[])tourList[i];
-                MyConnection.writeIntArrayToSp(output, touf);
+                int[] tourInfo = (int[])tourList[i];
+                MyConnection.writeIntArrayToSp(output, tourInfo);
             }
 
             // A YES or NO marker comes before the parade, so load knows whether a parade record
@@ -766,8 +766,8 @@ namespace appli.resource
             fieldMapMana.curDrawPos_.x = MyConnection.readIntFromSp(input);
             fieldMapMana.curDrawPos_.y = MyConnection.readIntFromSp(input);
 
-            int danjieLen = MyConnection.readIntFromSp(input);
-            fieldMapMana.funList_ = new int[danjieLen][];
+            int funListLen = MyConnection.readIntFromSp(input);
+            fieldMapMana.funList_ = new int[funListLen][];
             for (int i = 0; i < fieldMapMana.funList_.Length; i++)
             {
                 fieldMapMana.funList_[i] = MyConnection.readIntArrayFromSp(input);
@@ -877,7 +877,7 @@ namespace appli.resource
                 MyCanvas.setCamera(new Vector2D(camX_ * 4096, camY_ * 4096));
                 MyCanvas.useCamera();
 
-                int gsn = offScreen.getScale();
+                int oldScale = offScreen.getScale();
                 offScreen.scale(scale_ * view_.getScaleRatio() / 100, false);
                 for (int i = 0; i < mapData.Length; i++)
                 {
@@ -886,7 +886,7 @@ namespace appli.resource
                         mapData[i][j].draw(offScreen, AppData.ANGLE_DOWN);
                     }
                 }
-                offScreen.scale(gsn);
+                offScreen.scale(oldScale);
                 MyCanvas.unuseCamera();
                 MyCanvas.setDefDrawArea(offScreen);
 

@@ -588,8 +588,8 @@ namespace appli.resource
 					}
 					// Only the last window of the batch gets PRO_RESEARCH_END. Bonuses are applied
 					// after every completion window has been closed.
-					EventWindow skokon = (EventWindow)ap_.subEvent[ap_.subEvent.Count-1];
-					skokon.afterExeNum = PRO_RESEARCH_END;
+					EventWindow lastWindow = (EventWindow)ap_.subEvent[ap_.subEvent.Count-1];
+					lastWindow.afterExeNum = PRO_RESEARCH_END;
 					return GO_TO_THIS;
 				}
 
@@ -856,8 +856,8 @@ namespace appli.resource
 
 						// This relies on the calls above having queued a window. The last one
 						// returns to map select.
-						EventWindow skokon = (EventWindow)ap_.subEvent[ap_.subEvent.Count-1];
-						skokon.afterExeNum = PRO_MAP_SELECT;
+						EventWindow lastWindow = (EventWindow)ap_.subEvent[ap_.subEvent.Count-1];
+						lastWindow.afterExeNum = PRO_MAP_SELECT;
 						return GO_TO_THIS;
 					}
 				}
@@ -1074,37 +1074,37 @@ namespace appli.resource
 
 						// Chips in a multi-chip building go to their parent panel. A lone chip has
 						// none, so its own chip is used.
-						MapChip2 getMcm = getParentPanel(arrayPos_.x,arrayPos_.y);
+						MapChip2 presentChip = getParentPanel(arrayPos_.x,arrayPos_.y);
 						
 						//エラー防止
-						if(getMcm == null)
-							getMcm = getMapChip(arrayPos_.x,arrayPos_.y);
+						if(presentChip == null)
+							presentChip = getMapChip(arrayPos_.x,arrayPos_.y);
 						
-						if(getMcm.presentFlag == AppData.YES){
-							ap_.subEvent.Add(EventWindow.createPresentWindow(-1,getMcm));
+						if(presentChip.presentFlag == AppData.YES){
+							ap_.subEvent.Add(EventWindow.createPresentWindow(-1,presentChip));
 							return GO_TO_THIS;
 						}
 						
 						
-						if(getMcm.tourFlag == AppData.NO && getMcm.workFocus == AppData.ERR_NUM){
+						if(presentChip.tourFlag == AppData.NO && presentChip.workFocus == AppData.ERR_NUM){
 
 							proExeNum_ = PRO_SELECT_MAP_CHIP;
 							initSelectMapChip();
 						}else
-						if(getMcm.tourFlag == AppData.YES)
+						if(presentChip.tourFlag == AppData.YES)
 						{
 							proExeNum_ = PRO_TOUR_DELETE_CHECK;
 						}else
-						if(getMcm.workFocus != AppData.ERR_NUM)
+						if(presentChip.workFocus != AppData.ERR_NUM)
 						{
 							addStewardWindow(AppData.STRTBL[AppData.STR_KOUZITYU],true,ObjectBase.HITUJI_TALK_TYPE_OTHERS);
 						}
 					}
 					else{
-						MapChip2 getMcm = getMapChip(arrayPos_.x,arrayPos_.y);
+						MapChip2 presentChip = getMapChip(arrayPos_.x,arrayPos_.y);
 						//ツアー　仕事に関わらず、可能であるもの
 
-						if(getMcm != null && getMcm.chipType == 31)
+						if(presentChip != null && presentChip.chipType == 31)
 						{
 							proExeNum_ = PRO_SELECT_MAP_CHIP;
 							initSelectMapChip();

@@ -1911,15 +1911,15 @@ namespace mySystem.ui
 				value = -value;
 			string ans = "" + value;
 			string result = "";
-			int aA = 0;
+			int digits = 0;
 			for (int i = ans.Length - 1; 0 <= i; i--)
 			{
-				if (0 < aA && aA % 3 == 0)
+				if (0 < digits && digits % 3 == 0)
 				{
 					result = ',' + result;
 				}
 				result = ans[i] + result;
-				aA++;
+				digits++;
 			}
 
 			if (isMinus)
