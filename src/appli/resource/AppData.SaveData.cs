@@ -1,4 +1,4 @@
-namespace @appli.resource
+namespace appli.resource
 {
 
 	using System;
