@@ -96,7 +96,7 @@ namespace appli.resource
 									gc_.drawImage(g, ap_.getCommonImg(AppData.COMMON_IMG_NEW_ICON), 2, 42 + j * 32);
 								}
 							}
-							if (selectPanel_.defType == MapChip2.DEF_TYPE_INFO_OFFICE && officeExeNum_ == OFFICE_INIT || ((selectPanel_.defType == MapChip2.DEF_TYPE_FISHING_AREA || selectPanel_.chipType == 31) && (fishChangeExeNum_ == FISH_CHANGE_INIT && addFoodExeNum_ == ADD_FOOD_INIT) || (selectPanel_.defType == MapChip2.DEF_TYPE_HOTEL && hotelProExeNum_ == HOTEL_INIT || selectPanel_.defType == MapChip2.DEF_TYPE_GROUND && ap_.subEvent.Count == 0)))
+							if (selectPanel_.defType == MapChip2.DEF_TYPE_INFO_OFFICE && officeExeNum_ == OFFICE_INIT || ((selectPanel_.defType == MapChip2.DEF_TYPE_FISHING_AREA || selectPanel_.chipType == MapChip2.CHIP_SEA) && (fishChangeExeNum_ == FISH_CHANGE_INIT && addFoodExeNum_ == ADD_FOOD_INIT) || (selectPanel_.defType == MapChip2.DEF_TYPE_HOTEL && hotelProExeNum_ == HOTEL_INIT || selectPanel_.defType == MapChip2.DEF_TYPE_GROUND && ap_.subEvent.Count == 0)))
 							{
 								GameView.addTouch(g, 9, 4, 42 + j * 32, 70, 32, 131072 | j);
 							}
@@ -109,7 +109,7 @@ namespace appli.resource
 						gc_.drawImage(g, ap_.getCommonImg(AppData.COMMON_IMG_COMMON), 104 + AppData.KeyAnimeT_ / 6 % 2, 56 + selectMapChipFocus_ * 32, 174, 50, 16, 10);
 					}
 					string title = string.Empty;
-					if (selectPanel_.chipType == 31)
+					if (selectPanel_.chipType == MapChip2.CHIP_SEA)
 					{
 						title = AppData.STRTBL[AppData.STR_UMI];
 					}
@@ -125,7 +125,7 @@ namespace appli.resource
 					gc_.drawAnchorString(g, title, 0, 36, 240, 0, MyCanvas.ANCHOR_WIDTH_CENTER);
 					int draw_y = view_.getGameHeight() - view_.getSideSoftHeight() - 15 - 18 - 58;
 					gc_.drawImage(g, ap_.getCommonImg(AppData.COMMON_IMG_MENU_LIST), 0, draw_y, 0, 131, 240, 58);
-					if (selectPanel_.chipType == 31)
+					if (selectPanel_.chipType == MapChip2.CHIP_SEA)
 					{
 						gc_.setColor(g, MyCanvas.DEFAULT_COLOR_BLACK);
 						TextLayout.draw(g, AppData.STRTBL[AppData.STR_UMI_EXPL], 10, draw_y + 9, 220, 41, MyCanvas.DEFAULT_COLOR_BLACK, 6, Graphics.ANCHOR_CENTER | Graphics.ANCHOR_MIDDLE);

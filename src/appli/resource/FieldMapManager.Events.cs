@@ -364,7 +364,7 @@ namespace appli.resource
 				bool fishingAreaCheck = false;
 				// Chip type 31 lets any fish whose panelCheck[0] is 99 match regardless of event
 				// type and level.
-				if( chip.chipType == 31 ) {
+				if( chip.chipType == MapChip2.CHIP_SEA ) {
 					if( fish.panelCheck[ 0 ] == 99 ) {
 						fishingAreaCheck = true;
 					}

@@ -313,7 +313,7 @@ namespace appli.resource
 			selectPanelConnectAddRatio_ = ratio;
 
 			List<int[]> commands = new List<int[]>();
-			if (selectPanel_.defType == MapChip2.DEF_TYPE_FISHING_AREA || selectPanel_.chipType == 31)
+			if (selectPanel_.defType == MapChip2.DEF_TYPE_FISHING_AREA || selectPanel_.chipType == MapChip2.CHIP_SEA)
 			{
 				commands.Add(new int[] { COMMAND_GO_FISHING_AREA, AppData.YES });
 				commands.Add(new int[] { COMMAND_CHANGE_FISH, AppData.YES });

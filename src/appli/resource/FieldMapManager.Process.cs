@@ -1104,7 +1104,7 @@ namespace appli.resource
 						MapChip2 presentChip = getMapChip(arrayPos_.x,arrayPos_.y);
 						//ツアー　仕事に関わらず、可能であるもの
 
-						if(presentChip != null && presentChip.chipType == 31)
+						if(presentChip != null && presentChip.chipType == MapChip2.CHIP_SEA)
 						{
 							proExeNum_ = PRO_SELECT_MAP_CHIP;
 							initSelectMapChip();

@@ -443,8 +443,8 @@ namespace appli.resource
 											//草原の海特殊処理
 											if ( ap_.cardList[ap_.player.useCardTypeFocus_].fishingAreaType != -1 ) {
 												int fishingType = ap_.cardList[ap_.player.useCardTypeFocus_].fishingAreaType;
-												if ( fishingType == 4 ) {
-													changeNum = 33;
+												if ( fishingType == MapChip2.FISHING_AREA_TYPE_VALLEY ) {
+													changeNum = MapChip2.CHIP_VALLEY;
 												}
 											}
 											break;
@@ -492,11 +492,11 @@ namespace appli.resource
 									if (!cardChangeFlag && (ap_.cardList[ap_.player.useCardTypeFocus_].fishingAreaType != -1)) {
 										// 草原の海特殊処理（突然開通用）
 										int fishingType = ap_.cardList[ap_.player.useCardTypeFocus_].fishingAreaType;
-										if (fishingType == 0) {
-											changeNum = 32;
+										if (fishingType == MapChip2.FISHING_AREA_TYPE_POND) {
+											changeNum = MapChip2.CHIP_FISHING_AREA_TOP;
 										}
-										if (fishingType == 4) {
-											changeNum = 33;
+										if (fishingType == MapChip2.FISHING_AREA_TYPE_VALLEY) {
+											changeNum = MapChip2.CHIP_VALLEY;
 										}
 									}
 									sourceChip.init(changeNum);

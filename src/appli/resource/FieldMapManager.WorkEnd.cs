@@ -62,7 +62,7 @@ public void drawMap(Graphics g){
 
 		MapChip2 eventMap = getMapChip(arrayPos_.x,arrayPos_.y);
 		if(eventMap != null){
-			if(eventMap.defType != MapChip2.DEF_TYPE_ROAD || eventMap.chipType == 31){
+			if(eventMap.defType != MapChip2.DEF_TYPE_ROAD || eventMap.chipType == MapChip2.CHIP_SEA){
 				// Isometric projection: x = (ax - ay) * STEP_X, y = (ax + ay) * STEP_Y. For tile
 				// (3,1) that gives x = 2*STEP_X and y = 4*STEP_Y.
 				int x = arrayPos_.x*MapChip2.STEP_X-arrayPos_.y*MapChip2.STEP_X;
@@ -78,7 +78,7 @@ public void drawMap(Graphics g){
 		
 		
 		if(eventMap != null){
-			if(eventMap.defType != MapChip2.DEF_TYPE_ROAD || eventMap.chipType == 31){
+			if(eventMap.defType != MapChip2.DEF_TYPE_ROAD || eventMap.chipType == MapChip2.CHIP_SEA){
 				// The info bar is drawn in screen space. The camera is turned back on afterwards
 				// so that the unuseCamera call below stays paired.
 				MyCanvas.unuseCamera();

@@ -209,7 +209,7 @@ namespace appli.resource
 		}
 		
 		string tempStr = string.Empty;
-		if(parentChip.chipType == 31){
+		if(parentChip.chipType == MapChip2.CHIP_SEA){
 		    tempStr = AppData.STRTBL[AppData.STR_UMI];
 		}else{
 		    tempStr = ap_.panelEventList[parentChip.getEventType()].panelName[parentChip.getLv()];

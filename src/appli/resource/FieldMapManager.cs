@@ -775,7 +775,7 @@ public partial class FieldMapManager
                 if (selectPanel_ != null)
                 {
                     // Chip type 31 is treated the same as a fishing area here and in the setter.
-                    if (selectPanel_.defType == MapChip2.DEF_TYPE_FISHING_AREA || selectPanel_.chipType == 31)
+                    if (selectPanel_.defType == MapChip2.DEF_TYPE_FISHING_AREA || selectPanel_.chipType == MapChip2.CHIP_SEA)
                     {
                         if (addFoodExeNum_ == ADD_FOOD_SELECT || addFoodExeNum_ == ADD_FOOD_THROW_END)
                             return addFoodDicedeFocus_;
@@ -829,7 +829,7 @@ public partial class FieldMapManager
                     selectMapChipFocus_ = value;
                 else if (selectPanel_ != null)
                 {
-                    if (selectPanel_.defType == MapChip2.DEF_TYPE_FISHING_AREA || selectPanel_.chipType == 31)
+                    if (selectPanel_.defType == MapChip2.DEF_TYPE_FISHING_AREA || selectPanel_.chipType == MapChip2.CHIP_SEA)
                     {
                         if (addFoodExeNum_ == ADD_FOOD_SELECT || addFoodExeNum_ == ADD_FOOD_THROW_END)
                             addFoodDicedeFocus_ = value;

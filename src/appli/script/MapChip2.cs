@@ -68,9 +68,9 @@ namespace appli.script
 		private static readonly int CHIP_HOTEL_TOP = 18;
 		private static readonly int CHIP_INFO_OFFICE = 21;
 		private static readonly int CHIP_ROAD_TOP = 22;
-		private static readonly int CHIP_SEA = 31;
-		private static readonly int CHIP_FISHING_AREA_TOP = 32;
-		private static readonly int CHIP_VALLEY = 33;
+		public static readonly int CHIP_SEA = 31;
+		public static readonly int CHIP_FISHING_AREA_TOP = 32;
+		public static readonly int CHIP_VALLEY = 33;
 		private static readonly int CHIP_RIVER_TOP = 34;
 		private static readonly int CHIP_LAKE_TOP = 44;
 
