@@ -27,7 +27,7 @@ namespace form
 		public const int WNDRET_BOX_END = 8;
 
 		// touch value type of a fake key (low 16 bits: KEYID)
-		private const int TOUCH_TYPE_FAKE_KEY = 0x10000;
+		protected const int TOUCH_TYPE_FAKE_KEY = 0x10000;
 
 		protected AppData apdat_;
 		protected MyCanvas canvas_;

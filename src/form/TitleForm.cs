@@ -422,8 +422,8 @@ namespace form
 					||
 						(!isTouchedNowLayer &&
 					!view_.isTouch() &&
-						!view_.checkTouch(4, 65536 | appli.surface.GameView.KEYID_1) &&
-					!view_.checkTouch(4, 65536 | appli.surface.GameView.KEYID_2)))
+						!view_.checkTouch(4, TOUCH_TYPE_FAKE_KEY | appli.surface.GameView.KEYID_1) &&
+					!view_.checkTouch(4, TOUCH_TYPE_FAKE_KEY | appli.surface.GameView.KEYID_2)))
 				{
 					drawSubButton_ = false;
 				}
@@ -856,18 +856,18 @@ namespace form
 						int rectX = 8;
 						gc_.drawImage(g, ap_.getCommonImg(AppData.COMMON_IMG_SUB_MENU), rectX, rectY, 0, 0, rectW, rectH);
 						gc_.drawStringBold(g, "从头开始", rectX + 7, rectY + 10, Graphics.getColorOfRGB(50, 74, 132));
-						appli.surface.GameView.addTouch(g, 4, rectX, rectY, rectW, rectH, 65536 | appli.surface.GameView.KEYID_1);
+						appli.surface.GameView.addTouch(g, 4, rectX, rectY, rectW, rectH, TOUCH_TYPE_FAKE_KEY | appli.surface.GameView.KEYID_1);
 
 						rectX = 126;
 						gc_.drawImage(g, ap_.getCommonImg(AppData.COMMON_IMG_SUB_MENU), rectX, rectY, 0, 0, rectW, rectH);
 						gc_.drawStringBold(g, "删除", rectX + 7, rectY + 10, Graphics.getColorOfRGB(50, 74, 132));
-						appli.surface.GameView.addTouch(g, 4, rectX, rectY, rectW, rectH, 65536 | appli.surface.GameView.KEYID_2);
+						appli.surface.GameView.addTouch(g, 4, rectX, rectY, rectW, rectH, TOUCH_TYPE_FAKE_KEY | appli.surface.GameView.KEYID_2);
 					}
 
 					// A full-screen touch at minimum priority catches taps that miss everything
 					// else and reports them as KEYID_3. main treats that as closing the
 					// sub-buttons.
-					appli.surface.GameView.addTouch(g, 4, 0, 0, width, height, 65536 | appli.surface.GameView.KEYID_3, mySystem.surface.TouchOption.create(mySystem.surface.TouchOption.FLAG_MIN_PRIORITY));
+					appli.surface.GameView.addTouch(g, 4, 0, 0, width, height, TOUCH_TYPE_FAKE_KEY | appli.surface.GameView.KEYID_3, mySystem.surface.TouchOption.create(mySystem.surface.TouchOption.FLAG_MIN_PRIORITY));
 
 				}
 			}
@@ -961,7 +961,7 @@ namespace form
 
 			if (titleExeNum_ == TITLE_PRO_SELECT)
 			{
-				appli.surface.GameView.addTouch(g, 4, barX, barY, TEXTURES[TEX_BUTTON_L][T_W], TEXTURES[TEX_BUTTON_L][T_H], 65536 | appli.surface.GameView.KEYID_SOFT1);
+				appli.surface.GameView.addTouch(g, 4, barX, barY, TEXTURES[TEX_BUTTON_L][T_W], TEXTURES[TEX_BUTTON_L][T_H], TOUCH_TYPE_FAKE_KEY | appli.surface.GameView.KEYID_SOFT1);
 			}
 		}
 
@@ -984,7 +984,7 @@ namespace form
 
 			if (titleExeNum_ == TITLE_PRO_SELECT)
 			{
-				appli.surface.GameView.addTouch(g, 4, barX, barY, TEXTURES[TEX_BUTTON_R][T_W], TEXTURES[TEX_BUTTON_R][T_H], 65536 | appli.surface.GameView.KEYID_SOFT2);
+				appli.surface.GameView.addTouch(g, 4, barX, barY, TEXTURES[TEX_BUTTON_R][T_W], TEXTURES[TEX_BUTTON_R][T_H], TOUCH_TYPE_FAKE_KEY | appli.surface.GameView.KEYID_SOFT2);
 			}
 		}
 
