@@ -1074,37 +1074,37 @@ namespace appli.resource
 
 						// Chips in a multi-chip building go to their parent panel. A lone chip has
 						// none, so its own chip is used.
-						MapChip2 presentChip = getParentPanel(arrayPos_.x,arrayPos_.y);
+						MapChip2 selectedChip = getParentPanel(arrayPos_.x,arrayPos_.y);
 						
 						//エラー防止
-						if(presentChip == null)
-							presentChip = getMapChip(arrayPos_.x,arrayPos_.y);
+						if(selectedChip == null)
+							selectedChip = getMapChip(arrayPos_.x,arrayPos_.y);
 						
-						if(presentChip.presentFlag == AppData.YES){
-							ap_.subEvent.Add(EventWindow.createPresentWindow(-1,presentChip));
+						if(selectedChip.presentFlag == AppData.YES){
+							ap_.subEvent.Add(EventWindow.createPresentWindow(-1,selectedChip));
 							return GO_TO_THIS;
 						}
 						
 						
-						if(presentChip.tourFlag == AppData.NO && presentChip.workFocus == AppData.ERR_NUM){
+						if(selectedChip.tourFlag == AppData.NO && selectedChip.workFocus == AppData.ERR_NUM){
 
 							proExeNum_ = PRO_SELECT_MAP_CHIP;
 							initSelectMapChip();
 						}else
-						if(presentChip.tourFlag == AppData.YES)
+						if(selectedChip.tourFlag == AppData.YES)
 						{
 							proExeNum_ = PRO_TOUR_DELETE_CHECK;
 						}else
-						if(presentChip.workFocus != AppData.ERR_NUM)
+						if(selectedChip.workFocus != AppData.ERR_NUM)
 						{
 							addStewardWindow(AppData.STRTBL[AppData.STR_KOUZITYU],true,ObjectBase.HITUJI_TALK_TYPE_OTHERS);
 						}
 					}
 					else{
-						MapChip2 presentChip = getMapChip(arrayPos_.x,arrayPos_.y);
+						MapChip2 selectedChip = getMapChip(arrayPos_.x,arrayPos_.y);
 						//ツアー　仕事に関わらず、可能であるもの
 
-						if(presentChip != null && presentChip.chipType == MapChip2.CHIP_SEA)
+						if(selectedChip != null && selectedChip.chipType == MapChip2.CHIP_SEA)
 						{
 							proExeNum_ = PRO_SELECT_MAP_CHIP;
 							initSelectMapChip();
