@@ -1630,12 +1630,7 @@ namespace mySystem.ui
 				rangeMax = range2;
 				rangeMin = range1;
 			}
-			while (true)
-			{
-				res = rangeMin + getRandInt(rangeMax - rangeMin + 1);
-				if (rangeMin <= res && res <= rangeMax)
-					break;
-			}
+			res = rangeMin + getRandInt(rangeMax - rangeMin + 1);
 			return res;
 		} // getRand
 		
