@@ -226,6 +226,12 @@ public class MyCamera : MonoBehaviour {
 			}
 		
 		}
+		// Shown toasts are drawn over the game; one past its time leaves the list.
+		toastList_.RemoveAll( t => !t.isShown());
+		foreach( Toast t in toastList_)
+		{
+			t.draw();
+		}
 		
 	}
 			
