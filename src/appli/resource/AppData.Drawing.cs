@@ -13,12 +13,12 @@ using appli.resource;
 namespace appli.resource {
 public partial class AppData {
 
-	public static void smallLeftMoveArrow(Graphics g, int imgType, int type, int x, int y, int w, bool move, TouchOption opt, bool repeat)
+	public static void smallLeftMoveArrow(Graphics g, int imgType, int type, int x, int y, int w, int[] posTable, bool move, TouchOption opt, bool repeat)
 	{
 		GameView.addTouch(g, repeat?23:18, x-posTable[smallLRMoveArrowCount_] + MyCanvas.drawOffsetPos_x, y+4 + MyCanvas.drawOffsetPos_y, null, 3, GameView.KEYID_LEFT, opt);
 	}
 
-	public static void smallRightMoveArrow(Graphics g, int imgType, int type, int x, int y, int w, bool move, TouchOption opt, bool repeat)
+	public static void smallRightMoveArrow(Graphics g, int imgType, int type, int x, int y, int w, int[] posTable, bool move, TouchOption opt, bool repeat)
 	{
 		GameView.addTouch(g, repeat?23:18, x+w+posTable[smallLRMoveArrowCount_] + MyCanvas.drawOffsetPos_x, y+4 + MyCanvas.drawOffsetPos_y, null, 1, GameView.KEYID_RIGHT, opt);
 	}
@@ -36,11 +36,11 @@ public partial class AppData {
 		}
 
 		if (type == MOVE_LR_ARROW_LEFT || type == MOVE_LR_ARROW_LR) {
-			smallLeftMoveArrow(g, imgType, type, x, y, w, move, leftOpt, repeat);
+			smallLeftMoveArrow(g, imgType, type, x, y, w, posTable, move, leftOpt, repeat);
 		}
 
 		if (type == MOVE_LR_ARROW_RIGHT || type == MOVE_LR_ARROW_LR) {
-			smallRightMoveArrow(g, imgType, type, x, y, w, move, rightOpt, repeat);
+			smallRightMoveArrow(g, imgType, type, x, y, w, posTable, move, rightOpt, repeat);
 		}
 	}
 
