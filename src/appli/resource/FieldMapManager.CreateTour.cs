@@ -139,7 +139,12 @@ namespace appli.resource {
 				}
 				else
 				{
-					MapChip2 m = getMapChip();
+					// The tour goes on the panel's parent, where the checks read it.
+					MapChip2 m = getParentPanel(arrayPos_.x, arrayPos_.y);
+					if (m == null)
+					{
+						m = getMapChip();
+					}
 					int tourNum = 0;
 					for (int i = 0; i < tourSelectList_.Length; i++)
 					{
@@ -297,8 +302,8 @@ namespace appli.resource {
 							m.tourFocus = type;
 							m.tourFlag = AppData.YES;
 							added[TOUR_INFO_ID] = type;
-							added[TOUR_INFO_POS_X] = arrayPos_.x;
-							added[TOUR_INFO_POS_Y] = arrayPos_.y;
+							added[TOUR_INFO_POS_X] = m.Apos.x;
+							added[TOUR_INFO_POS_Y] = m.Apos.y;
 							added[TOUR_INFO_PRICE] = ap_.tourList[tourSelectList_[tourSelectFocus_]].guestPrice;
 							// The end day is the current day plus the length times 4. For example,
 							// 6 months gives the current day plus 24.
