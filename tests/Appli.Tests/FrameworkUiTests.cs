@@ -12,8 +12,8 @@ using Graphics = mySystem.ui.Graphics;
 
 namespace Appli.Tests
 {
-	/// <summary>The form stack, key edges, touch areas, TextLayout and dialogs, driven through
-	/// Host.Frame() on the app object (MyCanvas + AppliMain) as the host builds it.</summary>
+	/// <summary>The form stack, key edges, touch areas, drawing, TextLayout and dialogs, driven through
+	/// Host.Frame() on the camera and app objects (MyCamera, MyCanvas + AppliMain) as the host builds them.</summary>
 	public class FrameworkUiTests
 	{
 		private sealed class TestForm : form.MyFormBase
@@ -48,6 +48,9 @@ namespace Appli.Tests
 			if (MyCanvas.getInstance() == null)
 			{
 				Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "t2ui_" + Guid.NewGuid().ToString("N"));
+				GameObject camera = new GameObject("Main Camera");
+				camera.AddComponent<Camera>();
+				camera.AddComponent<MyCamera>();
 				GameObject app = new GameObject("Appli");
 				app.AddComponent<MyCanvas>();
 				app.AddComponent<appli.main.AppliMain>();
@@ -306,6 +309,29 @@ namespace Appli.Tests
 			Frames(1);
 			Assert.Equal("xyzuvw", GUI.records.Single(r => r.kind == "Label" && r.text.StartsWith("x")).text);
 			Assert.True(typed.isEnd());
+		}
+
+		[Fact]
+		public void Drawing_NullImageSkipped_PolygonPointsKept_ToastDrawn()
+		{
+			float[] xs = { 10, 30, 30, 10 }, ys = { 10, 10, 30, 30 };
+			TestForm f = Start();
+			f.onDraw = (t, g) =>
+			{
+				g.drawScaledImage(null, 0, 0, 10, 10, 0, 0, 10, 10);
+				g.fillPolygon(xs, ys, 4);
+				g.drawString("after", 40, 60);
+			};
+			Frames(2);
+			// the rest of the frame is drawn, and replaying the polygon left the caller's points as they were
+			Label("after");
+			Assert.Equal(new float[] { 10, 30, 30, 10 }, xs);
+			Assert.Equal(new float[] { 10, 10, 30, 30 }, ys);
+
+			android.widget.Toast.makeText("saved").show();
+			System.Threading.Thread.Sleep(60);	// a toast waits 50 ms before it draws
+			Frames(1);
+			Label("saved");
 		}
 
 		[Fact]

@@ -93,7 +93,7 @@ namespace mySystem.ui
         // 四角をoperation(ブレンド方法)に基づいて塗るパス(塗り方の処理内容)
         "Pass {" +
         " Blend SrcAlpha OneMinusSrcAlpha" +
-        " Color (1,0,0,0)" + // Set the color to BACKGROUND
+        " BindChannels { Bind \"vertex\", vertex Bind \"color\", color }" + // GL.Color of each vertex
         " }" +
 
         // 画像を描画するパス(描写自体の処理内容)
@@ -401,12 +401,21 @@ namespace mySystem.ui
                             GUI.color = imageInfo.color;
 
                             // 反転するようなとき
-                            if (flipmode_ == FLIP_HORIZONTAL)
+                            if (flipmode_ != FLIP_NONE)
                             {
                                 // 対象の画像の中心点の計算
                                 Vector2 center = new Vector2(infox * infoScale / 100.0f + imageInfo.w * infoScale / 100 / 2, infoy * infoScale / 100.0f + imageInfo.h * infoScale / 100 / 2);
-                                // 反転するために面倒な座標計算をこの1行でやってくれる
-                                GUIUtility.ScaleAroundPivot(new Vector2(-1, 1), center);
+                                // The left and right rotations turn the image a quarter about its
+                                // centre; the other modes mirror it across one axis or both.
+                                if (flipmode_ == FLIP_ROTATE_LEFT || flipmode_ == FLIP_ROTATE_RIGHT)
+                                {
+                                    GUIUtility.RotateAroundPivot(flipmode_ == FLIP_ROTATE_LEFT ? -90 : 90, center);
+                                }
+                                else
+                                {
+                                    // 反転するために面倒な座標計算をこの1行でやってくれる
+                                    GUIUtility.ScaleAroundPivot(new Vector2(flipmode_ == FLIP_VERTICAL ? 1 : -1, flipmode_ == FLIP_HORIZONTAL ? 1 : -1), center);
+                                }
                             }
 
                             GUI.DrawTextureWithTexCoords(
@@ -483,9 +492,12 @@ namespace mySystem.ui
                                 // gives 45.
                                 float angle = (float)System.Math.Atan2(ih, iw) * 180 / (float) (Math.PI);
                                 GUIUtility.RotateAroundPivot(angle, new Vector2(infox, infoy));
-                                // The line is a 1 pixel high texture stretched to the segment
-                                // length, rotated about its start point.
+                                // The line is a 1 pixel high white texture stretched to the segment
+                                // length, rotated about its start point and tinted the shape's colour.
+                                Color colorBackup = GUI.color;
+                                GUI.color = shapeInfo.color;
                                 GUI.DrawTexture(new Rect(infox, infoy, (float)System.Math.Sqrt(iw * iw + ih * ih),  1), lineTexture_);
+                                GUI.color = colorBackup;
                                 // 描画を回転してしまったので、本来の描画へと戻してあげる.
                                 GUI.matrix = Matrix4x4.identity; 
                             }else if (shapeInfo.shapeType == ShapeInfo.SHAPE_TYPE_POLYGON) {
@@ -504,12 +516,12 @@ namespace mySystem.ui
                                 GL.Color (shapeInfo.color);
 
                                 // 可変長配列の長さ
-                                float[] xPoints = shapeInfo.xPoints;
-                                float[] yPoints = shapeInfo.yPoints;
+                                // Copies, so the caller's points and the queued entry stay as
+                                // they were for the next Repaint.
+                                float[] xPoints = (float[])shapeInfo.xPoints.Clone();
+                                float[] yPoints = (float[])shapeInfo.yPoints.Clone();
 
                                 for (int i = 0; i < xPoints.Length; i++) {
-                                    // The point arrays are transformed in place, so the caller's
-                                    // arrays change and a second Repaint transforms them again.
                                     xPoints[i] = xPoints[i] - clipRect_[0];
                                     xPoints[i] = xPoints[i] * infoScale / 100.0f;
                                 }
@@ -963,7 +975,7 @@ namespace mySystem.ui
          */
         public void drawScaledImage(Image image, float dx, float dy, float width, float height, int sx, int sy, int swidth, int sheight)
         {
-            // A null image is queued anyway and reaches the replay loop.
+            // A null image draws nothing: it is not queued.
             if (Config.PRINT && image == null)
             {
                 Log.println("[drawImage] image=null");
@@ -975,7 +987,7 @@ namespace mySystem.ui
             }
 
             // 描画するべき内容を蓄えておく
-            drawingInfoList_.Add(new ImageInfo(image, (int)dx + originX_, (int)dy + originY_, sx, sy, (int)width, (int)height, swidth, sheight, scale_, new Color(imageColor_.r, imageColor_.g, imageColor_.b, imageColor_.a)));
+            if (image != null) drawingInfoList_.Add(new ImageInfo(image, (int)dx + originX_, (int)dy + originY_, sx, sy, (int)width, (int)height, swidth, sheight, scale_, new Color(imageColor_.r, imageColor_.g, imageColor_.b, imageColor_.a)));
         }
 
         /**
